@@ -213,25 +213,29 @@ namespace InTheHand.WindowsMobile.PocketOutlook
 	}
 
 	/// <summary>
-	/// An account element holds Folder elements (Name attribute), each holding its messages. The
-	/// standard folders are those the file lists under their usual names, else empty folders.
+	/// An account element holds Folder elements (Name attribute), which the account lists, and may
+	/// hold the standard folders as Inbox, Drafts, Outbox, SentItems and DeletedItems elements, which
+	/// it doesn't; each holds its messages. A standard folder is the listed folder of its usual name,
+	/// else its own element, else an empty folder.
 	/// </summary>
 	public abstract class AccountBase<TFolder, TMessage> where TFolder : MessageFolderBase<TMessage>
 	{
 		private string _name;
 		private NamedCollection<TFolder> _folders = new NamedCollection<TFolder>(delegate(TFolder f) { return f.Name; });
+		private NamedCollection<TFolder> _standard = new NamedCollection<TFolder>(delegate(TFolder f) { return f.Name; });
 
 		internal AccountBase(XmlElement e, string messageElement)
 		{
 			_name = e.GetAttribute("Name");
-			foreach (XmlElement f in e.GetElementsByTagName("Folder"))
+			foreach (XmlElement f in OutlookSession.ChildElements(e))
 			{
-				TFolder folder = NewFolder(f.GetAttribute("Name"));
+				bool listed = f.Name == "Folder";
+				TFolder folder = NewFolder(listed ? f.GetAttribute("Name") : f.Name.Replace("Items", " Items"));
 				foreach (XmlElement m in f.GetElementsByTagName(messageElement))
 				{
 					folder.Items.Add(NewMessage(m));
 				}
-				_folders.Add(folder);
+				(listed ? _folders : _standard).Add(folder);
 			}
 		}
 
@@ -240,7 +244,7 @@ namespace InTheHand.WindowsMobile.PocketOutlook
 
 		private TFolder Standard(string name)
 		{
-			return _folders[name] ?? NewFolder(name);
+			return _folders[name] ?? _standard[name] ?? NewFolder(name);
 		}
 
 		public string Name { get { return _name; } }
