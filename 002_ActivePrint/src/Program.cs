@@ -3,11 +3,12 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 
-using ActivePrint.ActivePrintCore.PrintQueueClass;
+using ActivePrint.ActivePrintCore;
 
 using ActivePrint.Forms;
 using ActivePrint.Helpers;
 using ActivePrint.Internals;
+using ActivePrint.Transports;
 using ActivePrint.Transports.Classic;
 using ActivePrint.Transports.Network;
 
@@ -16,6 +17,7 @@ namespace ActivePrint
 {
 	class Program
 	{
+		[STAThread]
 		public static void Main(string[] args)
 		{
 			// Any failure at start-up lands in the single handler below, including one thrown
@@ -53,7 +55,7 @@ namespace ActivePrint
 						case "Queue":
 							// Only Queue reports success to the user; SilentQueue and WirelessSend
 							// send the file without any message.
-							if (ClassicTransport.Default.SendOneFile(Path.GetFileName(filename), FileEx.ReadAllBytes(filename)) == QUEUE_RESULT.SUCCESS)
+							if (ClassicTransport.Default.SendOneFile(Path.GetFileName(filename), FileEx.ReadAllBytes(filename)) == TransportResult.Success)
 							{
 								MessageBox.Show("\"" + Path.GetFileName(args[1]) + "\" has been successfully queued in ActivePrint.",
 												"SUCCESS",

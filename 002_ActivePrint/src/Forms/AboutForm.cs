@@ -99,7 +99,7 @@ namespace ActivePrint.Forms
 
 		private void pws_btn_Click(object sender, System.EventArgs e)
 		{
-			ProcessEx.Execute(Resources.NorlaTiaSite);
+			ProcessEx.Execute(Resources.PocketWatchSite);
 		}
 
 		private void Mnu_Close_Click(object sender, System.EventArgs e)

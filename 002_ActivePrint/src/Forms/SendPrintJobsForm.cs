@@ -7,7 +7,7 @@ using ActivePrint.Transports.Network;
 using ActivePrint.Transports.APToGo;
 using ActivePrint.Internals;
 using ActivePrint.Helpers;
-using OpenNETCF.IO;
+using ActivePrint.Transports;
 using System.IO;
 using OpenNETCF.Windows.Forms;
 
@@ -236,8 +236,8 @@ namespace ActivePrint.Forms
         {
             try
             {
-                System.Net.NetworkInformation.IPStatus sts = NetworkTransport.Default.SendMultipleFiles(Settings.Default.PrintQueueClass);
-                if (sts == System.Net.NetworkInformation.IPStatus.Success)
+                TransportResult sts = NetworkTransport.Default.SendMultipleFiles(Settings.Default.PrintQueueClass);
+                if (sts == TransportResult.Success)
                 {
                     DialogResult dr = MessageBox.Show("Would you like to empty the print queue on this device?", "Empty Print Queue?", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                     if (dr == DialogResult.Yes)
@@ -270,8 +270,8 @@ namespace ActivePrint.Forms
                 }
                 else
                 {
-                    System.Net.NetworkInformation.IPStatus sts = APToGoTransport.Default.SendMultipleFiles(Settings.Default.PrintQueueClass);
-                    if (sts == System.Net.NetworkInformation.IPStatus.Success)
+                    TransportResult sts = APToGoTransport.Default.SendMultipleFiles(Settings.Default.PrintQueueClass);
+                    if (sts == TransportResult.Success)
                     {
                         DialogResult dr = MessageBox.Show("Would you like to empty the print queue on this device?", "Empty Print Queue?", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
                         if (dr == DialogResult.Yes)

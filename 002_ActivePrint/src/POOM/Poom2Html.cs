@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using InTheHand;
 using InTheHand.WindowsMobile.PocketOutlook;
-using ActivePrint.ActivePrintCore.PrintQueueClass;
+using PrintJobClass = ActivePrint.ActivePrintCore.PrintQueueClass.PrintJobClass;
 
 
 namespace ActivePrint.POOM

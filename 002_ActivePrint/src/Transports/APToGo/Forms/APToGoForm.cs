@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using ActivePrint.ActivePrintCore;
-using ActivePrint.Exchange;
 using ActivePrint.Transports.APToGo.Internals;
 using ActivePrint.Helpers;
 using System.IO;

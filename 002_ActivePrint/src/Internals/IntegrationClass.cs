@@ -1,0 +1,35 @@
+using InTheHand.Win32;
+
+namespace ActivePrint.Internals
+{
+	/// <summary>
+	/// Shell integration: the client's commands for every file, registered under HKCR\*\shell,
+	/// each starting ActivePrintExecutable with its verb and the file.
+	/// </summary>
+	internal class IntegrationClass
+	{
+		private static readonly string[] Verbs = { "Queue", "SilentQueue", "WirelessSend" };
+
+		public static bool IntegrationEnabled
+		{
+			set
+			{
+				foreach (string verb in Verbs)
+				{
+					string path = @"*\shell\ActivePrint" + verb;
+					if (value)
+					{
+						Registry.ClassesRoot.CreateSubKey(path + @"\command").SetValue(string.Empty,
+							"\"" + Settings.Default.ActivePrintExecutable + "\" " + verb + " \"%1\"");
+					}
+					else
+					{
+						// CreateSubKey first, so removing integration that was never added does not throw.
+						Registry.ClassesRoot.CreateSubKey(path).Close();
+						Registry.ClassesRoot.DeleteSubKeyTree(path);
+					}
+				}
+			}
+		}
+	}
+}
