@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using ActivePrint_SP.ActivePrintCore.PrintQueueClass;
+using static ActivePrint_SP.ActivePrintCore.PrintQueueClass;
 
 namespace ActivePrint_SP.Forms
 {

@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using Microsoft.Win32;
+using System.Reflection;
+using ActivePrint_SP.ActivePrintCore;
+using ActivePrint_SP.Helpers;
+
+namespace ActivePrint_SP.Internals
+{
+    /// <summary>
+    /// The client's settings, kept in the device registry under HKCU\Software\ActivePrint, where the
+    /// desktop also writes the printers it offers. Booleans are stored as "True" or "False"
+    /// strings. The print queue is kept as printqueueclass.xml beside the executable.
+    /// </summary>
+    internal class Settings
+    {
+        public static Settings Default
+        {
+            // Each access returns a new stateless instance; every read goes to the registry.
+            get { return new Settings(); }
+        }
+
+        private Settings()
+        {
+        }
+
+        private static RegistryKey ActivePrintRoot
+        {
+            get { return Registry.CurrentUser.CreateSubKey(@"Software\ActivePrint"); }
+        }
+
+        private static RegistryKey WirelessServersRoot
+        {
+            get { return ActivePrintRoot.CreateSubKey("WirelessServers"); }
+        }
+
+        private static string QueuePath
+        {
+            get { return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "printqueueclass.xml"); }
+        }
+
+        /// <summary>
+        /// Removes every stored setting, the server list included.
+        /// </summary>
+        public static void ResetSettings()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\ActivePrint", false);
+        }
+
+        #region Print Queue
+
+        /// <summary>
+        /// The saved queue, read on every access; an empty queue when none has been saved.
+        /// </summary>
+        public PrintQueueClass PrintQueueClass
+        {
+            get
+            {
+                if (!File.Exists(QueuePath))
+                    return new PrintQueueClass();
+                return PrintQueueClass.LoadQueue(FileEx.ReadAllBytes(QueuePath));
+            }
+        }
+
+        public void SaveQueueClass(PrintQueueClass pqc)
+        {
+            FileEx.WriteAllBytes(QueuePath, pqc.XMLData);
+        }
+
+        #endregion
+
+        #region Settings
+
+        /// <summary>
+        /// The device's security key, which the desktop checks before it accepts wireless print
+        /// jobs. Made on first read, then kept.
+        /// </summary>
+        public string Signature
+        {
+            get
+            {
+                string signature = (string)ActivePrintRoot.GetValue("Signature", string.Empty);
+                if (signature == string.Empty)
+                {
+                    signature = Guid.NewGuid().ToString();
+                    ActivePrintRoot.SetValue("Signature", signature, RegistryValueKind.String);
+                }
+                return signature;
+            }
+        }
+
+        public bool TutorialHasBeenRead
+        {
+            get
+            {
+                return bool.Parse((string)ActivePrintRoot.GetValue("TutorialHasBeenRead", bool.FalseString));
+            }
+            set
+            {
+                ActivePrintRoot.SetValue("TutorialHasBeenRead", value.ToString(), RegistryValueKind.String);
+            }
+        }
+
+        /// <summary>
+        /// The desktop's installed printers, written by the desktop over ActiveSync; empty until then.
+        /// </summary>
+        public string[] Printers
+        {
+            get { return (string[])ActivePrintRoot.GetValue("Printers", new string[0]); }
+        }
+
+        /// <summary>
+        /// The desktop's ActivePrint default printer; empty until the desktop has written it.
+        /// </summary>
+        public string DefaultPrinter
+        {
+            get { return (string)ActivePrintRoot.GetValue("DefaultPrinter", string.Empty); }
+        }
+
+        #endregion
+
+        #region Wireless Servers
+
+        /// <summary>
+        /// Desktop address to port (as text), in the order the registry lists them.
+        /// </summary>
+        public NameValueCollection WirelessServers
+        {
+            get
+            {
+                NameValueCollection servers = new NameValueCollection();
+                RegistryKey key = WirelessServersRoot;
+                foreach (string address in key.GetValueNames())
+                    servers.Add(address, (string)key.GetValue(address));
+                return servers;
+            }
+        }
+
+        /// <summary>
+        /// Adds a server, or sets the port of one already in the list.
+        /// </summary>
+        public void AddServer(string address, int port)
+        {
+            WirelessServersRoot.SetValue(address, port.ToString(), RegistryValueKind.String);
+        }
+
+        public void DeleteServer(string address)
+        {
+            WirelessServersRoot.DeleteValue(address, false);
+        }
+
+        #endregion
+    }
+}
