@@ -420,7 +420,7 @@ namespace ActivePrintSystem
                 // and the user only gets a balloon.
                 if (LicenseClass.Default.IsExpired)
                 {
-                    if (LicenseClass.Default.LicenseType == LicenseType.Trial)
+                    if (LicenseClass.Default.LicenseType == LicenseType.TrialVersion)
                     {
                         _bstate = BalloonState.Expired;
                         _notifyicon.ShowBalloonTip(5000, "ActivePrint - Trial Expired",

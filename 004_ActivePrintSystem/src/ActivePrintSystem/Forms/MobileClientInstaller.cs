@@ -8,7 +8,7 @@ using System.Diagnostics;
 using Microsoft.Win32;
 using OpenNETCF.Desktop.Communication;
 using ActivePrintSystem.Internals;
-using ActivePrintSystem.ActivePrintCore.PrintingCore;
+using static ActivePrintSystem.ActivePrintCore.PrintingCore;
 
 namespace ActivePrintSystem.Forms
 {
