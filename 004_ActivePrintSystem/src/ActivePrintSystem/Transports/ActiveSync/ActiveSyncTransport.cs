@@ -129,10 +129,11 @@ namespace ActivePrintSystem.Transports.ActiveSync
                     }
 
                     // The client prints on the desktop's printers, so it gets their names.
-                    string[] printers = new string[PrinterSettings.InstalledPrinters.Count];
-                    PrinterSettings.InstalledPrinters.CopyTo(printers, 0);
+                    System.Collections.ArrayList printers = new System.Collections.ArrayList();
+                    foreach (string p in PrinterSettings.InstalledPrinters)
+                        printers.Add(p);
                     CERegistryKey key = CERegistry.CurrentUser.CreateSubKey(ClientSettingsKey);
-                    key.SetValue("Printers", printers);
+                    key.SetValue("Printers", printers.ToArray(typeof(string)));
                     key.SetValue("DefaultPrinter", Settings.Default.DefaultActivePrintPrinter);
                     key.Close();
 
