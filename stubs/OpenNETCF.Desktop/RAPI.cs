@@ -3,14 +3,13 @@
 // and the device is connected while that folder exists. Only the members 004 calls are here.
 using System;
 using System.IO;
-using System.Threading;
 
 namespace OpenNETCF.Desktop.Communication
 {
 	/// <summary>
-	/// A connection to the device. It looks at the device folder once a second and raises
-	/// ActiveSyncActive when it appears (also when it is already there at the first look) and
-	/// ActiveSyncDisconnect when it goes away.
+	/// A connection to the device. It looks at the device folder once a second, on the message
+	/// loop of the thread that made it, and raises ActiveSyncActive when it appears (also when it
+	/// is already there at the first look) and ActiveSyncDisconnect when it goes away.
 	/// </summary>
 	internal class RAPI : IDisposable
 	{
@@ -18,12 +17,15 @@ namespace OpenNETCF.Desktop.Communication
 
 		public event DisconnectHandler ActiveSyncDisconnect;
 
-		private Timer m_watch;
+		private System.Windows.Forms.Timer m_watch;
 		private bool m_connected;
 
 		public RAPI()
 		{
-			m_watch = new Timer(Watch, null, 1000, 1000);
+			m_watch = new System.Windows.Forms.Timer();
+			m_watch.Interval = 1000;
+			m_watch.Tick += new EventHandler(Watch);
+			m_watch.Start();
 		}
 
 		private static string DeviceFolder
@@ -36,15 +38,12 @@ namespace OpenNETCF.Desktop.Communication
 			get { return !string.IsNullOrEmpty(DeviceFolder) && Directory.Exists(DeviceFolder); }
 		}
 
-		private void Watch(object state)
+		private void Watch(object sender, EventArgs e)
 		{
 			bool present = DevicePresent;
-			lock (this)
-			{
-				if (present == m_connected)
-					return;
-				m_connected = present;
-			}
+			if (present == m_connected)
+				return;
+			m_connected = present;
 			if (present)
 			{
 				if (ActiveSyncActive != null)

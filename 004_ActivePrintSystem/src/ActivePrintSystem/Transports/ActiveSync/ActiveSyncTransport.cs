@@ -119,48 +119,45 @@ namespace ActivePrintSystem.Transports.ActiveSync
                 if (!rapi.DevicePresent)
                     return ManualPrintResult.NotAvailable;
 
-                lock (this)
+                if (!rapi.DeviceFileExists(ClientDirectory))
                 {
-                    if (!rapi.DeviceFileExists(ClientDirectory))
-                    {
-                        if (OnNewDeviceConnected != null)
-                            OnNewDeviceConnected(this, EventArgs.Empty);
-                        return ManualPrintResult.NotAvailable;
-                    }
-
-                    // The client prints on the desktop's printers, so it gets their names.
-                    System.Collections.ArrayList printers = new System.Collections.ArrayList();
-                    foreach (string p in PrinterSettings.InstalledPrinters)
-                        printers.Add(p);
-                    CERegistryKey key = CERegistry.CurrentUser.CreateSubKey(ClientSettingsKey);
-                    key.SetValue("Printers", printers.ToArray(typeof(string)));
-                    key.SetValue("DefaultPrinter", Settings.Default.DefaultActivePrintPrinter);
-                    key.Close();
-
-                    if (!rapi.DeviceFileExists(QueueFile))
-                        return ManualPrintResult.NoPrintJobs;
-
-                    // The queue is taken, then left empty on the device.
-                    string local = Path.GetTempFileName();
-                    PrintQueueClass queue;
-                    try
-                    {
-                        rapi.CopyFileFromDevice(local, QueueFile, true);
-                        queue = PrintQueueClass.LoadQueue(File.ReadAllBytes(local));
-                        File.WriteAllBytes(local, new PrintQueueClass().XMLData);
-                        rapi.CopyFileToDevice(local, QueueFile, true);
-                    }
-                    finally
-                    {
-                        File.Delete(local);
-                    }
-
-                    if (queue.PrintJobs.Count == 0)
-                        return ManualPrintResult.NoPrintJobs;
-
-                    FireOnPrintJobReady(TransportType, String.Empty, queue);
-                    return ManualPrintResult.PrintJobEventFired;
+                    if (OnNewDeviceConnected != null)
+                        OnNewDeviceConnected(this, EventArgs.Empty);
+                    return ManualPrintResult.NotAvailable;
                 }
+
+                // The client prints on the desktop's printers, so it gets their names.
+                System.Collections.ArrayList printers = new System.Collections.ArrayList();
+                foreach (string p in PrinterSettings.InstalledPrinters)
+                    printers.Add(p);
+                CERegistryKey key = CERegistry.CurrentUser.CreateSubKey(ClientSettingsKey);
+                key.SetValue("Printers", printers.ToArray(typeof(string)));
+                key.SetValue("DefaultPrinter", Settings.Default.DefaultActivePrintPrinter);
+                key.Close();
+
+                if (!rapi.DeviceFileExists(QueueFile))
+                    return ManualPrintResult.NoPrintJobs;
+
+                // The queue is taken, then left empty on the device.
+                string local = Path.GetTempFileName();
+                PrintQueueClass queue;
+                try
+                {
+                    rapi.CopyFileFromDevice(local, QueueFile, true);
+                    queue = PrintQueueClass.LoadQueue(File.ReadAllBytes(local));
+                    File.WriteAllBytes(local, new PrintQueueClass().XMLData);
+                    rapi.CopyFileToDevice(local, QueueFile, true);
+                }
+                finally
+                {
+                    File.Delete(local);
+                }
+
+                if (queue.PrintJobs.Count == 0)
+                    return ManualPrintResult.NoPrintJobs;
+
+                FireOnPrintJobReady(TransportType, String.Empty, queue);
+                return ManualPrintResult.PrintJobEventFired;
             }
         }
 
