@@ -19,8 +19,9 @@ namespace ActivePrint.Internals
 					string path = @"*\shell\ActivePrint" + verb;
 					if (value)
 					{
-						Registry.ClassesRoot.CreateSubKey(path + @"\command").SetValue(string.Empty,
-							"\"" + Settings.Default.ActivePrintExecutable + "\" " + verb + " \"%1\"");
+						RegistryKey command = Registry.ClassesRoot.CreateSubKey(path + @"\command");
+						command.SetValue(string.Empty, "\"" + Settings.Default.ActivePrintExecutable + "\" " + verb + " \"%1\"");
+						command.Close();
 					}
 					else
 					{

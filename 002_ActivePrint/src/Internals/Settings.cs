@@ -36,6 +36,22 @@ namespace ActivePrint.Internals
 		}
 
 		/// <summary>
+		/// Keys are closed after each use, so a value the desktop wrote meanwhile is read.
+		/// </summary>
+		private static object GetValue(RegistryKey key, string name, object defaultValue)
+		{
+			object value = key.GetValue(name, defaultValue);
+			key.Close();
+			return value;
+		}
+
+		private static void SetValue(RegistryKey key, string name, object value)
+		{
+			key.SetValue(name, value);
+			key.Close();
+		}
+
+		/// <summary>
 		/// Removes every stored value and server; afterwards each setting reads back its default.
 		/// </summary>
 		public static void ResetSettings()
@@ -78,7 +94,7 @@ namespace ActivePrint.Internals
 		/// </summary>
 		public string DefaultPrinter
 		{
-			get { return (string)ActivePrintRoot.GetValue("DefaultPrinter", string.Empty); }
+			get { return (string)GetValue(ActivePrintRoot, "DefaultPrinter", string.Empty); }
 		}
 
 		/// <summary>
@@ -86,13 +102,13 @@ namespace ActivePrint.Internals
 		/// </summary>
 		public string[] Printers
 		{
-			get { return (string[])ActivePrintRoot.GetValue("Printers", new string[0]); }
+			get { return (string[])GetValue(ActivePrintRoot, "Printers", new string[0]); }
 		}
 
 		public bool TutorialHasBeenRead
 		{
-			get { return bool.Parse((string)ActivePrintRoot.GetValue("TutorialHasBeenRead", bool.FalseString)); }
-			set { ActivePrintRoot.SetValue("TutorialHasBeenRead", value.ToString()); }
+			get { return bool.Parse((string)GetValue(ActivePrintRoot, "TutorialHasBeenRead", bool.FalseString)); }
+			set { SetValue(ActivePrintRoot, "TutorialHasBeenRead", value.ToString()); }
 		}
 
 		/// <summary>
@@ -102,11 +118,11 @@ namespace ActivePrint.Internals
 		{
 			get
 			{
-				string signature = (string)ActivePrintRoot.GetValue("Signature", string.Empty);
+				string signature = (string)GetValue(ActivePrintRoot, "Signature", string.Empty);
 				if (signature == string.Empty)
 				{
 					signature = Guid.NewGuid().ToString();
-					ActivePrintRoot.SetValue("Signature", signature);
+					SetValue(ActivePrintRoot, "Signature", signature);
 				}
 				return signature;
 			}
@@ -125,6 +141,7 @@ namespace ActivePrint.Internals
 				{
 					servers.Add(address, (string)root.GetValue(address, string.Empty));
 				}
+				root.Close();
 				return servers;
 			}
 		}
@@ -134,12 +151,14 @@ namespace ActivePrint.Internals
 		/// </summary>
 		public void AddServer(string address, int port)
 		{
-			WirelessServersRoot.SetValue(address, port.ToString());
+			SetValue(WirelessServersRoot, address, port.ToString());
 		}
 
 		public void DeleteServer(string address)
 		{
-			WirelessServersRoot.DeleteValue(address, false);
+			RegistryKey root = WirelessServersRoot;
+			root.DeleteValue(address, false);
+			root.Close();
 		}
 	}
 }
