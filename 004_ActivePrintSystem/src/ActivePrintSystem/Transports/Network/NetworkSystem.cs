@@ -151,6 +151,9 @@ namespace ActivePrintSystem.Transports.Network
                     client.Connect(IPAddress.Loopback, this._port);
                     Write(client.GetStream(), "shutdown");
                     client.Close();
+                    // The listener thread clears the flag once its port is free again.
+                    while (this._islistening)
+                        Thread.Sleep(10);
                 }
                 catch (Exception E) { E.ToString(); }
             }
@@ -171,6 +174,11 @@ namespace ActivePrintSystem.Transports.Network
             catch (Exception E)
             {
                 LoggingClass.ShowError(E);
+            }
+            finally
+            {
+                // Not listening any more, so Reset(true) starts a new listener when asked to.
+                this._islistening = false;
             }
         }
 

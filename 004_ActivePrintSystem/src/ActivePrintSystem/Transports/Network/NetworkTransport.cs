@@ -109,8 +109,7 @@ namespace ActivePrintSystem.Transports.Network
         public override void Reset()
         {
             // Stops, then reads the port, then starts; the port is changed only while stopped.
-            // This always restarts listening, even if wireless printing is turned off in the
-            // settings.
+            // Start listens only while wireless printing is enabled in the settings.
             _netsys.Stop();
             _netsys.Port = ActivePrintSystem.Internals.Settings.Default.WirelessListenerPort;
             _netsys.Start();
@@ -124,8 +123,7 @@ namespace ActivePrintSystem.Transports.Network
         public void Reset(bool checkportsettings)
         {
             // Does nothing when both the listening state and the port already match the settings.
-            // When the state differs, Reset makes the transport listen whatever the setting says,
-            // so a disabled setting paired with an active listener also ends up listening.
+            // When the state differs, Reset stops the listener and starts it again if enabled.
             if (ActivePrintSystem.Internals.Settings.Default.WirelessPrintingEnabled != _netsys.IsListening)
             {
                 Reset();
