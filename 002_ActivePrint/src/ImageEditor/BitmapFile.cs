@@ -52,6 +52,9 @@ namespace ImageEditor
                             bw.Write((byte)r);
                         }
                     }
+                    // Each row ends with zero bytes up to a multiple of 4 bytes.
+                    for (int pad = image.Width * (bpp / 8); pad % 4 != 0; pad++)
+                        bw.Write((byte)0);
                 }
                 return bp;
             }
@@ -163,10 +166,10 @@ namespace ImageEditor
                 // give 0.
                 uint bytespp = (uint)infoHdr.biBitCount / 8;
 
-                uint padding = (uint)(((infoHdr.biWidth * bytespp) % 4));
-                // Example: width 10 at 24 bpp gives padding 30 % 4 = 2 and bytesSpanOneLine 3 *
-                // (10 + 2) = 36.
-                uint bytesSpanOneLine = bytespp * ((uint)infoHdr.biWidth + padding);
+                // Rows are padded to a multiple of 4 bytes. Example: width 10 at 24 bpp gives 30
+                // bytes, padding 2 and bytesSpanOneLine 32.
+                uint padding = (4 - ((uint)infoHdr.biWidth * bytespp) % 4) % 4;
+                uint bytesSpanOneLine = bytespp * (uint)infoHdr.biWidth + padding;
                 sizeOfImageData = (uint)infoHdr.biHeight * bytesSpanOneLine;
                 bfSize = bfOffBits + sizeOfImageData;
             }
