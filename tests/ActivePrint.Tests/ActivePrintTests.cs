@@ -25,6 +25,11 @@ namespace ActivePrint.Tests
 	{
 		public ActivePrintTests()
 		{
+			EmptyQueue();
+		}
+
+		internal static void EmptyQueue()
+		{
 			File.Delete(Path.Combine(Path.GetDirectoryName(Settings.Default.ActivePrintExecutable), "printqueueclass.xml"));
 		}
 
@@ -86,14 +91,14 @@ namespace ActivePrint.Tests
 			target.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { target, EventArgs.Empty });
 		}
 
-		static string TempFile(string name, string text)
+		internal static string TempFile(string name, string text)
 		{
 			string path = Path.Combine(Path.GetTempPath(), name);
 			File.WriteAllText(path, text);
 			return path;
 		}
 
-		static PrintQueueClass.PrintJobCollection Queue
+		internal static PrintQueueClass.PrintJobCollection Queue
 		{
 			get { return Settings.Default.PrintQueueClass.PrintJobs; }
 		}
