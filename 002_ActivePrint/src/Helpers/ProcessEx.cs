@@ -9,7 +9,17 @@ namespace ActivePrint.Helpers
 	{
 		public static void Execute(string path)
 		{
-			Process.Start(path);
+			try
+			{
+				Process.Start(path);
+			}
+			catch (System.ComponentModel.Win32Exception ex)
+			{
+				// Mono's shell execute finds no handler for an address here; hand it to the
+				// desktop's opener, which is what Mono would call.
+				ex.ToString();
+				Process.Start(new ProcessStartInfo("xdg-open", "\"" + path + "\"") { UseShellExecute = false });
+			}
 		}
 	}
 }
