@@ -12,7 +12,17 @@ namespace ActivePrintSystem.Helpers
         {
             try
             {
-                Process.Start(address);
+                try
+                {
+                    Process.Start(address);
+                }
+                catch (System.ComponentModel.Win32Exception ex)
+                {
+                    // Mono's shell execute finds no handler for an address here; hand it to the
+                    // desktop's opener, which is what Mono would call.
+                    ex.ToString();
+                    Process.Start(new ProcessStartInfo("xdg-open", "\"" + address + "\"") { UseShellExecute = false });
+                }
             }
             catch (Exception ex)
             {
