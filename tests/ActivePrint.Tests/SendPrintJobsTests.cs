@@ -159,6 +159,47 @@ namespace ActivePrint.Tests
 		}
 
 		[Fact]
+		public void ExportWritesTheQueueAndTheHelperToTheChosenCard()
+		{
+			string card = Path.Combine(Path.GetTempPath(), "activeprint_card_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(card);
+			using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\ActivePrintToGo"))
+			{
+				key.SetValue("Source", TempFile("APToGo.exe", "helper"));
+			}
+			ClassicTransport.Default.SendOneFile("export.txt", new byte[] { 5 });
+
+			List<string> captions;
+			using (SendPrintJobsForm form = new SendPrintJobsForm())
+			{
+				captions = Answering(() => Invoke(form, "tgmethod_Click"), dialog =>
+				{
+					if (dialog.Text == "ActivePrint - ToGo")
+					{
+						// This machine has no storage card, so the test lists one as the device would.
+						dialog.BeginInvoke(new MethodInvoker(delegate
+						{
+							ListView cards = (ListView)Member(dialog, "drivelist_list");
+							cards.Items.Add(card).Selected = true;
+							Invoke(dialog, "Mnu_Next_Click");
+						}));
+					}
+					else
+					{
+						ClickButton(dialog, "No");
+						dialog.Close();
+					}
+				});
+			}
+
+			Assert.Equal(new string[] { "ActivePrint - ToGo", "Print Queue Exported", "Empty Print Queue?" }, captions);
+			Assert.Equal("helper", File.ReadAllText(Path.Combine(card, "APToGo", "APToGo.exe")));
+			Assert.Equal("export.txt", ActivePrint.ActivePrintCore.PrintQueueClass.LoadQueue(File.ReadAllBytes(Path.Combine(card, "APToGo", "printqueueclass.xml"))).PrintJobs[0].FileName);
+			Assert.Single(Queue);
+			Directory.Delete(card, true);
+		}
+
+		[Fact]
 		public void DesktopTakesTheQueueOfTheClientOnTheDeviceAndGivesItsPrinters()
 		{
 			string device = Path.Combine(Path.GetTempPath(), "activeprint_device_" + Guid.NewGuid().ToString("N"));
