@@ -106,60 +106,60 @@ namespace ActivePrint_SP.Forms
 			// 
 			// label1
 			// 
-			this.label1.Font = new Font("Segoe Condensed", 11F, FontStyle.Regular);
+			this.label1.Font = new Font("Segoe Condensed", 9F, FontStyle.Regular);
 			this.label1.Location = new Point(3, 0);
-			this.label1.Size = new Size(170, 20);
+			this.label1.Size = new Size(170, 33);
 			this.label1.Text = "What would you like to print?";
 			// 
 			// filesystem_ico
 			// 
 			this.filesystem_ico.Image = ((Image)(resources.GetObject("filesystem_ico.Image")));
-			this.filesystem_ico.Location = new Point(3, 20);
+			this.filesystem_ico.Location = new Point(3, 36);
 			this.filesystem_ico.Size = new Size(32, 32);
 			// 
 			// filesystem_txt
 			// 
-			this.filesystem_txt.Font = new Font("Segoe Condensed", 10F, FontStyle.Regular);
-			this.filesystem_txt.Location = new Point(41, 20);
+			this.filesystem_txt.Font = new Font("Segoe Condensed", 8F, FontStyle.Regular);
+			this.filesystem_txt.Location = new Point(41, 36);
 			this.filesystem_txt.Size = new Size(132, 32);
 			this.filesystem_txt.Text = "1. Print a File";
 			// 
 			// images_ico
 			// 
 			this.images_ico.Image = ((Image)(resources.GetObject("images_ico.Image")));
-			this.images_ico.Location = new Point(3, 58);
+			this.images_ico.Location = new Point(3, 72);
 			this.images_ico.Size = new Size(32, 32);
 			// 
 			// images_txt
 			// 
-			this.images_txt.Font = new Font("Segoe Condensed", 10F, FontStyle.Regular);
-			this.images_txt.Location = new Point(41, 58);
+			this.images_txt.Font = new Font("Segoe Condensed", 8F, FontStyle.Regular);
+			this.images_txt.Location = new Point(41, 72);
 			this.images_txt.Size = new Size(132, 32);
 			this.images_txt.Text = "2. Print a Picture";
 			// 
 			// pim_ico
 			// 
 			this.pim_ico.Image = ((Image)(resources.GetObject("pim_ico.Image")));
-			this.pim_ico.Location = new Point(3, 96);
+			this.pim_ico.Location = new Point(3, 108);
 			this.pim_ico.Size = new Size(32, 32);
 			// 
 			// pim_txt
 			// 
-			this.pim_txt.Font = new Font("Segoe Condensed", 10F, FontStyle.Regular);
-			this.pim_txt.Location = new Point(41, 96);
+			this.pim_txt.Font = new Font("Segoe Condensed", 8F, FontStyle.Regular);
+			this.pim_txt.Location = new Point(41, 108);
 			this.pim_txt.Size = new Size(132, 32);
 			this.pim_txt.Text = "3. Print Outlook Items or Messages";
 			// 
 			// clipboard_ico
 			// 
 			this.clipboard_ico.Image = ((Image)(resources.GetObject("clipboard_ico.Image")));
-			this.clipboard_ico.Location = new Point(3, 134);
+			this.clipboard_ico.Location = new Point(3, 144);
 			this.clipboard_ico.Size = new Size(32, 32);
 			// 
 			// clipboard_txt
 			// 
-			this.clipboard_txt.Font = new Font("Segoe Condensed", 10F, FontStyle.Regular);
-			this.clipboard_txt.Location = new Point(41, 134);
+			this.clipboard_txt.Font = new Font("Segoe Condensed", 8F, FontStyle.Regular);
+			this.clipboard_txt.Location = new Point(41, 144);
 			this.clipboard_txt.Size = new Size(132, 32);
 			this.clipboard_txt.Text = "4. Print from the Clipboard";
 			// 

@@ -1,6 +1,7 @@
 namespace ActivePrint_SP.Helpers
 {
     using System;
+    using System.ComponentModel;
     using System.Diagnostics;
 
     /// <summary>
@@ -10,7 +11,19 @@ namespace ActivePrint_SP.Helpers
     {
         public static void Execute(string path)
         {
-            Process.Start(path);
+            try
+            {
+                Process.Start(path);
+            }
+            catch (Win32Exception ex)
+            {
+                // Mono's shell execute finds no handler for a web address here; hand it to the
+                // desktop's opener, which is what it would call.
+                ex.ToString();
+                ProcessStartInfo info = new ProcessStartInfo("xdg-open", "\"" + path + "\"");
+                info.UseShellExecute = false;
+                Process.Start(info);
+            }
         }
     }
 }

@@ -32,7 +32,22 @@ namespace ActivePrint_SP.Internals
 
         private static RegistryKey WirelessServersRoot
         {
-            get { return ActivePrintRoot.CreateSubKey("WirelessServers"); }
+            get { return Registry.CurrentUser.CreateSubKey(@"Software\ActivePrint\WirelessServers"); }
+        }
+
+        /// <summary>
+        /// Keys are closed after each use, so a value the desktop wrote meanwhile is read.
+        /// </summary>
+        private static object GetValue(RegistryKey key, string name, object defaultValue)
+        {
+            using (key)
+                return key.GetValue(name, defaultValue);
+        }
+
+        private static void SetValue(RegistryKey key, string name, string value)
+        {
+            using (key)
+                key.SetValue(name, value, RegistryValueKind.String);
         }
 
         private static string QueuePath
@@ -80,11 +95,11 @@ namespace ActivePrint_SP.Internals
         {
             get
             {
-                string signature = (string)ActivePrintRoot.GetValue("Signature", string.Empty);
+                string signature = (string)GetValue(ActivePrintRoot, "Signature", string.Empty);
                 if (signature == string.Empty)
                 {
                     signature = Guid.NewGuid().ToString();
-                    ActivePrintRoot.SetValue("Signature", signature, RegistryValueKind.String);
+                    SetValue(ActivePrintRoot, "Signature", signature);
                 }
                 return signature;
             }
@@ -94,11 +109,11 @@ namespace ActivePrint_SP.Internals
         {
             get
             {
-                return bool.Parse((string)ActivePrintRoot.GetValue("TutorialHasBeenRead", bool.FalseString));
+                return bool.Parse((string)GetValue(ActivePrintRoot, "TutorialHasBeenRead", bool.FalseString));
             }
             set
             {
-                ActivePrintRoot.SetValue("TutorialHasBeenRead", value.ToString(), RegistryValueKind.String);
+                SetValue(ActivePrintRoot, "TutorialHasBeenRead", value.ToString());
             }
         }
 
@@ -107,7 +122,7 @@ namespace ActivePrint_SP.Internals
         /// </summary>
         public string[] Printers
         {
-            get { return (string[])ActivePrintRoot.GetValue("Printers", new string[0]); }
+            get { return (string[])GetValue(ActivePrintRoot, "Printers", new string[0]); }
         }
 
         /// <summary>
@@ -115,7 +130,7 @@ namespace ActivePrint_SP.Internals
         /// </summary>
         public string DefaultPrinter
         {
-            get { return (string)ActivePrintRoot.GetValue("DefaultPrinter", string.Empty); }
+            get { return (string)GetValue(ActivePrintRoot, "DefaultPrinter", string.Empty); }
         }
 
         #endregion
@@ -130,9 +145,9 @@ namespace ActivePrint_SP.Internals
             get
             {
                 NameValueCollection servers = new NameValueCollection();
-                RegistryKey key = WirelessServersRoot;
-                foreach (string address in key.GetValueNames())
-                    servers.Add(address, (string)key.GetValue(address));
+                using (RegistryKey key = WirelessServersRoot)
+                    foreach (string address in key.GetValueNames())
+                        servers.Add(address, (string)key.GetValue(address));
                 return servers;
             }
         }
@@ -142,12 +157,13 @@ namespace ActivePrint_SP.Internals
         /// </summary>
         public void AddServer(string address, int port)
         {
-            WirelessServersRoot.SetValue(address, port.ToString(), RegistryValueKind.String);
+            SetValue(WirelessServersRoot, address, port.ToString());
         }
 
         public void DeleteServer(string address)
         {
-            WirelessServersRoot.DeleteValue(address, false);
+            using (RegistryKey key = WirelessServersRoot)
+                key.DeleteValue(address, false);
         }
 
         #endregion
