@@ -351,6 +351,48 @@ namespace ActivePrint_SP.Tests
 		}
 
 		[Fact]
+		public void ExportWritesTheQueueAndTheToGoHelperToTheChosenCard()
+		{
+			string card = Path.Combine(Path.GetTempPath(), "activeprint_sp_card_" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(card);
+			string helper = Path.Combine(card, "helper.exe");
+			File.WriteAllText(helper, "helper");
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\ActivePrintToGo"))
+			{
+				key.SetValue("Source", helper);
+			}
+			ClassicTransport.Default.SendOneFile("export.txt", new byte[] { 5 });
+
+			List<string> captions;
+			using (SendPrintJobsForm form = new SendPrintJobsForm())
+			{
+				captions = Answering(() => KeyDown(form, Keys.D4), dialog =>
+				{
+					if (dialog.Text == "ActivePrint - ToGo")
+					{
+						// This machine has no storage card, so the test lists one as the device would.
+						dialog.BeginInvoke(new Action(() =>
+						{
+							((ListView)Member(dialog, "drivelist_list")).Items.Add(card).Selected = true;
+							Invoke(dialog, "Mnu_Next_Click");
+						}));
+					}
+					else
+					{
+						ClickButton(dialog, "No");
+						dialog.Close();
+					}
+				});
+			}
+
+			Assert.Equal(new string[] { "ActivePrint - ToGo", "Print Queue Exported", "Empty Print Queue?" }, captions);
+			Assert.Equal("helper", File.ReadAllText(Path.Combine(card, "APToGo", "APToGo.exe")));
+			Assert.Equal("export.txt", PrintQueueClass.LoadQueue(File.ReadAllBytes(Path.Combine(card, "APToGo", "printqueueclass.xml"))).PrintJobs[0].FileName);
+			Assert.Single(Queue);
+			Directory.Delete(card, true);
+		}
+
+		[Fact]
 		public void WirelessSendHandsTheQueueToTheDesktopAndEmptiesIt()
 		{
 			ClassicTransport.Default.SendOneFile("wireless.txt", Encoding.UTF8.GetBytes("over the air"));
