@@ -56,11 +56,17 @@ namespace ActivePrint_SP.Internals
         }
 
         /// <summary>
-        /// Removes every stored setting, the server list included.
+        /// Removes every stored setting, the server list included. Other subkeys stay: on a
+        /// machine that is also the desktop, the desktop's settings live below this key.
         /// </summary>
         public static void ResetSettings()
         {
-            Registry.CurrentUser.DeleteSubKeyTree(@"Software\ActivePrint", false);
+            using (RegistryKey key = ActivePrintRoot)
+            {
+                foreach (string name in key.GetValueNames())
+                    key.DeleteValue(name, false);
+                key.DeleteSubKeyTree("WirelessServers", false);
+            }
         }
 
         #region Print Queue
