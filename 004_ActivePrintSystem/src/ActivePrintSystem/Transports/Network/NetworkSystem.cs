@@ -18,7 +18,13 @@ namespace ActivePrintSystem.Transports.Network
         {
             if (OnPrintJobReady != null)
             {
-                OnPrintJobReady(new object(), new TransportEventArgs(type, identifier, queue));
+                // Raised on the thread that made this system (the tray's message loop), where the
+                // printing balloon can show; without such a loop, on the client's thread.
+                TransportEventArgs e = new TransportEventArgs(type, identifier, queue);
+                if (this._context != null)
+                    this._context.Post(delegate { OnPrintJobReady(new object(), e); }, null);
+                else
+                    OnPrintJobReady(new object(), e);
             }
         }
 
@@ -27,6 +33,7 @@ namespace ActivePrintSystem.Transports.Network
         #region members
         private bool _islistening;
         private int _port;
+        private SynchronizationContext _context = SynchronizationContext.Current;
         #endregion
         #region constructors
         public NetworkSystem(int port)
