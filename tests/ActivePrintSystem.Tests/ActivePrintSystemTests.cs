@@ -248,6 +248,10 @@ namespace ActivePrintSystem.Tests
         [Fact]
         public void SecondStartSaysAlreadyRunningAndUninstallClosesTheRunningCopy()
         {
+            // The copies' own settings; no first-run wizard, whose thread Mono's Application.Exit does not end.
+            const string settings = @"Software\ActivePrint System\ActivePrint System\5.0.0";
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(settings))
+                key.SetValue("FirstRunDisabled", bool.TrueString);
             using (Process first = StartProgram())
             {
                 try
@@ -259,8 +263,12 @@ namespace ActivePrintSystem.Tests
                         second.Kill();
                     }
 
-                    // The running copy's window handle reaches the settings file within seconds.
-                    Thread.Sleep(4000);
+                    // The running copy's window handle reaches the settings file (Mono writes it out a few seconds later).
+                    Assert.True(WaitFor(() =>
+                    {
+                        using (RegistryKey key = Registry.CurrentUser.OpenSubKey(settings))
+                            return key != null && key.GetValue("StoredHandle") != null;
+                    }));
                     StartProgram("Uninstall").WaitForExit(30000);
                     Assert.True(first.WaitForExit(15000));
                 }
