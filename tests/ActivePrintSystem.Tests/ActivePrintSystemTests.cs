@@ -248,10 +248,8 @@ namespace ActivePrintSystem.Tests
         [Fact]
         public void SecondStartSaysAlreadyRunningAndUninstallClosesTheRunningCopy()
         {
-            // The copies' own settings; no first-run wizard, whose thread Mono's Application.Exit does not end.
+            // The copies' own settings.
             const string settings = @"Software\ActivePrint System\ActivePrint System\5.0.0";
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(settings))
-                key.SetValue("FirstRunDisabled", bool.TrueString);
             using (Process first = StartProgram())
             {
                 try

@@ -300,6 +300,9 @@ namespace ActivePrintSystem
                     // constructor returns and Application.Run can start straight away.
                     Thread t = new Thread(LaunchFirstRun);
                     t.SetApartmentState(ApartmentState.STA);
+                    // Background, so an open wizard does not keep the process alive after Application.Exit
+                    // (Mono's Exit does not end another thread's modal loop).
+                    t.IsBackground = true;
                     t.Start();
                 }
             }
