@@ -85,6 +85,19 @@ namespace ActivePrintSystem.Tests
             return Run("timeout", "30 xdotool search --sync --name \"" + title + "\"").Trim().Length > 0;
         }
 
+        /// <summary>
+        /// The copies' own settings, with the first-run wizard off: Mono's Application.Exit closes the
+        /// wizard from another thread and at times hangs there.
+        /// </summary>
+        private static void DisableFirstRun()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\ActivePrint System\ActivePrint System\5.0.0"))
+            {
+                key.SetValue("FirstRunDisabled", bool.TrueString);
+                key.Flush();
+            }
+        }
+
         /// <summary>CUPS's record of the job with this name: its printer, copies and orientation.</summary>
         private static string CupsJob(string name)
         {
@@ -248,8 +261,8 @@ namespace ActivePrintSystem.Tests
         [Fact]
         public void SecondStartSaysAlreadyRunningAndUninstallClosesTheRunningCopy()
         {
-            // The copies' own settings.
             const string settings = @"Software\ActivePrint System\ActivePrint System\5.0.0";
+            DisableFirstRun();
             using (Process first = StartProgram())
             {
                 try
@@ -274,6 +287,41 @@ namespace ActivePrintSystem.Tests
                 {
                     if (!first.HasExited)
                         first.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void RestartInTheControlPanelEndsThisCopyAndLeavesOneNewCopy()
+        {
+            string program = typeof(Program).Assembly.Location;
+            DisableFirstRun();
+            using (Process tray = Process.Start(new ProcessStartInfo("trayer") { UseShellExecute = false, RedirectStandardError = true }))
+            using (Process first = StartProgram())
+            {
+                try
+                {
+                    Assert.True(WaitForWindow("^ActivePrint System$"));
+                    // A double-click on the tray icon, the first in trayer's panel, opens the Control Panel.
+                    Assert.True(WaitFor(() =>
+                    {
+                        Run("xdotool", "search --name ^panel$ mousemove --window %1 13 13 click --repeat 2 --delay 80 1");
+                        return Run("timeout", "3 xdotool search --sync --name \"Control Panel$\"").Trim().Length > 0;
+                    }));
+                    // The Restart button is on its last tab, ActivePrint Diagnostics.
+                    Run("xdotool", "search --name \"Control Panel$\" mousemove --window %1 491 23 click 1");
+                    Run("timeout", "10 xdotool search --sync --onlyvisible --name \"^Restart ActivePrint$\" mousemove --window %1 10 10 click 1");
+
+                    Assert.True(first.WaitForExit(20000));
+                    Assert.True(WaitForWindow("^ActivePrint System$"));
+                    Assert.Single(Run("pgrep", "-f \"" + program + "\"").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
+                }
+                finally
+                {
+                    if (!first.HasExited)
+                        first.Kill();
+                    Run("pkill", "-f \"" + program + "\"");
+                    tray.Kill();
                 }
             }
         }

@@ -159,6 +159,7 @@ namespace ActivePrintSystem.Forms
 
         private void restartactiveprint_btn_Click(object sender, EventArgs e)
         {
+            Close();
             Application.Restart();
         }
 
@@ -190,6 +191,7 @@ namespace ActivePrintSystem.Forms
             // Puts every setting back to its default and then restarts, so nothing from the
             // current session survives.
             ActivePrintSystem.Internals.Settings.Default.Reset();
+            Close();
             Application.Restart();
         }
 
