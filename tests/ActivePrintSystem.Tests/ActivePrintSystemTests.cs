@@ -50,11 +50,10 @@ namespace ActivePrintSystem.Tests
 
         private static bool WaitFor(Func<bool> done, int ms = 20000)
         {
-            for (int waited = 0; waited < ms; waited += 100)
+            for (Stopwatch waited = Stopwatch.StartNew(); waited.ElapsedMilliseconds < ms; Thread.Sleep(100))
             {
                 if (done())
                     return true;
-                Thread.Sleep(100);
             }
             return done();
         }
@@ -309,10 +308,18 @@ namespace ActivePrintSystem.Tests
                         return Run("timeout", "3 xdotool search --sync --name \"Control Panel$\"").Trim().Length > 0;
                     }));
                     // The Restart button is on its last tab, ActivePrint Diagnostics.
-                    Run("xdotool", "search --name \"Control Panel$\" mousemove --window %1 491 23 click 1");
-                    Run("timeout", "10 xdotool search --sync --onlyvisible --name \"^Restart ActivePrint$\" mousemove --window %1 10 10 click 1");
-
-                    Assert.True(first.WaitForExit(20000));
+                    string button = null;
+                    Assert.True(WaitFor(() =>
+                    {
+                        Run("xdotool", "search --name \"Control Panel$\" mousemove --window %1 491 23 click 1");
+                        button = Run("timeout", "3 xdotool search --sync --onlyvisible --name \"^Restart ActivePrint$\"").Trim();
+                        return button.Length > 0;
+                    }));
+                    Assert.True(WaitFor(() =>
+                    {
+                        Run("xdotool", "mousemove --window " + button + " 10 10 click 1");
+                        return first.WaitForExit(3000);
+                    }));
                     Assert.True(WaitForWindow("^ActivePrint System$"));
                     Assert.Single(Run("pgrep", "-f \"" + program + "\"").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
                 }
@@ -320,7 +327,11 @@ namespace ActivePrintSystem.Tests
                 {
                     if (!first.HasExited)
                         first.Kill();
-                    Run("pkill", "-f \"" + program + "\"");
+                    WaitFor(() =>
+                    {
+                        Run("pkill", "-f \"" + program + "\"");
+                        return Run("pgrep", "-f \"" + program + "\"").Length == 0;
+                    }, 5000);
                     tray.Kill();
                 }
             }
