@@ -84,13 +84,16 @@ namespace ActivePrintSystem.Tests
             return Run("timeout", "30 xdotool search --sync --name \"" + title + "\"").Trim().Length > 0;
         }
 
+        /// <summary>The settings key of the started copies.</summary>
+        private const string CopySettings = @"Software\ActivePrint System\ActivePrint System\5.0.0";
+
         /// <summary>
         /// The copies' own settings, with the first-run wizard off: Mono's Application.Exit closes the
         /// wizard from another thread and at times hangs there.
         /// </summary>
         private static void DisableFirstRun()
         {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\ActivePrint System\ActivePrint System\5.0.0"))
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(CopySettings))
             {
                 key.SetValue("FirstRunDisabled", bool.TrueString);
                 key.Flush();
@@ -260,7 +263,6 @@ namespace ActivePrintSystem.Tests
         [Fact]
         public void SecondStartSaysAlreadyRunningAndUninstallClosesTheRunningCopy()
         {
-            const string settings = @"Software\ActivePrint System\ActivePrint System\5.0.0";
             DisableFirstRun();
             using (Process first = StartProgram())
             {
@@ -276,7 +278,7 @@ namespace ActivePrintSystem.Tests
                     // The running copy's window handle reaches the settings file (Mono writes it out a few seconds later).
                     Assert.True(WaitFor(() =>
                     {
-                        using (RegistryKey key = Registry.CurrentUser.OpenSubKey(settings))
+                        using (RegistryKey key = Registry.CurrentUser.OpenSubKey(CopySettings))
                             return key != null && key.GetValue("StoredHandle") != null;
                     }));
                     StartProgram("Uninstall").WaitForExit(30000);
