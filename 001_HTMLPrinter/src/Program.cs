@@ -37,8 +37,10 @@ namespace HTMLPrinter
 
         private void _browser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
-            // DocumentCompleted can fire more than once for a page with frames, so each firing
-            // prints again and starts another exit timer.
+            // DocumentCompleted fires for each frame of a page as well; only the page itself,
+            // completed last, is printed and starts the exit timer.
+            if (e.Url != _browser.Url)
+                return;
             _browser.Print();
             //kill the process after 15 seconds
             Thread _timerThread = new Thread(WaitToExit);

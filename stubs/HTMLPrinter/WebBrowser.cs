@@ -1,8 +1,9 @@
 // Stand-in for the page renderer of 001_HTMLPrinter: Mono's WebBrowser has no engine here (no
 // event fires and its Print() throws NotImplementedException). Only the members Program.cs uses.
-// Navigate loads the address (file or http), DocumentCompleted is raised on the message loop and
-// Print hands the loaded document to the default CUPS printer through `lp`: a picture as it is,
-// a page as its text.
+// Navigate loads the address (file or http), DocumentCompleted is raised on the message loop (for
+// each frame or iframe the page names, then, as a browser does, for the page itself) and Print
+// hands the loaded document to the default CUPS printer through `lp`: a picture as it is, a page
+// as its text.
 using System;
 using System.Diagnostics;
 using System.Drawing;
@@ -27,6 +28,11 @@ namespace HTMLPrinter
             _loadTimer.Tick += LoadDocument;
         }
 
+        public Uri Url
+        {
+            get { return _url; }
+        }
+
         public void Navigate(Uri url)
         {
             _url = url;
@@ -46,6 +52,8 @@ namespace HTMLPrinter
                 // As a browser does, the error page becomes the document.
                 _document = Encoding.UTF8.GetBytes(_url + ": " + ex.Message);
             }
+            foreach (Match frame in Regex.Matches(Encoding.UTF8.GetString(_document), @"<i?frame\s[^>]*src=[""']?([^""'\s>]+)", RegexOptions.IgnoreCase))
+                DocumentCompleted?.Invoke(this, new WebBrowserDocumentCompletedEventArgs(new Uri(_url, frame.Groups[1].Value)));
             DocumentCompleted?.Invoke(this, new WebBrowserDocumentCompletedEventArgs(_url));
         }
 

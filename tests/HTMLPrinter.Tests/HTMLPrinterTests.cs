@@ -7,10 +7,10 @@ namespace HTMLPrinter.Tests
 {
     public class HTMLPrinterTests
     {
-        /// <summary>Completed CUPS jobs, one line each ("PDF-12 root 1024 ...").</summary>
-        public static string[] CompletedJobs()
+        /// <summary>Completed (or all) CUPS jobs, one line each ("PDF-12 root 1024 ...").</summary>
+        public static string[] CompletedJobs(string which = "completed")
         {
-            var lpstat = Process.Start(new ProcessStartInfo("lpstat", "-W completed -o") { UseShellExecute = false, RedirectStandardOutput = true });
+            var lpstat = Process.Start(new ProcessStartInfo("lpstat", "-W " + which + " -o") { UseShellExecute = false, RedirectStandardOutput = true });
             string output = lpstat.StandardOutput.ReadToEnd();
             lpstat.WaitForExit();
             return output.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
@@ -29,6 +29,19 @@ namespace HTMLPrinter.Tests
             for (int i = 0; i < 60 && CompletedJobs().Length == before; i++)
                 Thread.Sleep(500);
             Assert.Equal(before + 1, CompletedJobs().Length);
+        }
+
+        [Fact]
+        public void PageWithFramesIsPrintedOnce()
+        {
+            string page = Path.Combine(Path.GetTempPath(), "htmlprinter_test_frames.html");
+            File.WriteAllText(page, "<html><body><p>Framed</p><iframe src=\"htmlprinter_test_page.html\"></iframe><iframe src='other.html'></iframe></body></html>");
+            int before = CompletedJobs("all").Length;
+
+            var printer = Process.Start(new ProcessStartInfo("mono", "HTMLPrinter.exe \"" + page + "\"") { UseShellExecute = false });
+            Assert.True(printer.WaitForExit(60000));
+
+            Assert.Equal(before + 1, CompletedJobs("all").Length);
         }
     }
 }
