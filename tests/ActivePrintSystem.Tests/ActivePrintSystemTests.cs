@@ -128,6 +128,15 @@ namespace ActivePrintSystem.Tests
             n.Write(b, 0, b.Length);
         }
 
+        private static string ReadText(NetworkStream n)
+        {
+            StringBuilder answer = new StringBuilder();
+            byte[] c = new byte[2];
+            while (n.Read(c, 0, 2) == 2 && !(c[0] == 3 && c[1] == 0))
+                answer.Append(Encoding.Unicode.GetString(c));
+            return answer.ToString();
+        }
+
         /// <summary>A device's side of the wireless protocol; returns the desktop's answer.</summary>
         private static string Send(int port, string signature, params PrintQueueClass.PrintJobClass[] jobs)
         {
@@ -139,17 +148,14 @@ namespace ActivePrintSystem.Tests
                 NetworkStream n = client.GetStream();
                 WriteText(n, "print");
                 WriteText(n, signature);
-                StringBuilder answer = new StringBuilder();
-                byte[] c = new byte[2];
-                while (n.Read(c, 0, 2) == 2 && !(c[0] == 3 && c[1] == 0))
-                    answer.Append(Encoding.Unicode.GetString(c));
-                if (answer.ToString() == "authentication succeeded")
+                string answer = ReadText(n);
+                if (answer == "authentication succeeded")
                 {
                     byte[] data = queue.XMLData;
                     WriteText(n, data.Length.ToString());
                     n.Write(data, 0, data.Length);
                 }
-                return answer.ToString();
+                return answer;
             }
         }
 
@@ -160,8 +166,9 @@ namespace ActivePrintSystem.Tests
                 Send(port, "probe");
                 return true;
             }
-            catch (SocketException)
+            catch (Exception e) when (e is SocketException || e is IOException)
             {
+                // Refused, or reset by a listener that was stopping.
                 return false;
             }
         }
@@ -398,6 +405,28 @@ namespace ActivePrintSystem.Tests
                 Settings.Default.WirelessPrintingEnabled = true;
                 transport.Reset(true);
                 Assert.True(WaitFor(() => Listening(18304), 5000));
+            }
+        }
+
+        [Fact]
+        public void ListenerOutlivesAnUnknownCommandAndReadsACommandSentByteByByte()
+        {
+            using (StartListener(18305, (o, e) => { }))
+            {
+                using (TcpClient client = new TcpClient("127.0.0.1", 18305))
+                    WriteText(client.GetStream(), "hello");
+                Assert.True(WaitFor(() => Listening(18305), 5000));
+
+                using (TcpClient client = new TcpClient("127.0.0.1", 18305) { NoDelay = true })
+                {
+                    NetworkStream n = client.GetStream();
+                    foreach (byte b in Encoding.Unicode.GetBytes("print" + (char)3 + "any" + (char)3))
+                    {
+                        n.WriteByte(b);
+                        Thread.Sleep(20);
+                    }
+                    Assert.Equal("authentication succeeded", ReadText(n));
+                }
             }
         }
 

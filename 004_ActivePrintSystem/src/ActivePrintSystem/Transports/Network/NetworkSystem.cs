@@ -76,6 +76,9 @@ namespace ActivePrintSystem.Transports.Network
                 }
 
                 int bytesRead = n.Read(result, resultLength, 2);
+                // A socket may deliver the two bytes of a character in two reads.
+                if (bytesRead == 1)
+                    bytesRead += n.Read(result, resultLength + 1, 1);
                 if (bytesRead != 2)
                 {
                     return string.Empty;
@@ -207,20 +210,22 @@ namespace ActivePrintSystem.Transports.Network
                     t.Start(client);
                     return true;
                 }
-                else if (command == "shutdown")
+                else if (command == "shutdown" && IPAddress.IsLoopback(((IPEndPoint)client.Client.RemoteEndPoint).Address))
                 {
+                    // Only Stop, on this machine, ends the listener.
                     client.Close();
                     return false;
                 }                    
                 else
                 {
                     client.Close();
-                    return false;
+                    return true;
                 }
             }
             catch (Exception E)
             {
                 ActivePrintSystem.Helpers.LoggingClass.ShowError(E);
+                client.Close();
                 return true;
             }
             finally
@@ -254,7 +259,7 @@ namespace ActivePrintSystem.Transports.Network
             }
             catch (Exception E)
             {
-                E.ToString();
+                LoggingClass.ShowError(E);
             }
             finally
             {
