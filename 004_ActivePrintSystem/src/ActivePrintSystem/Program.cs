@@ -113,10 +113,13 @@ namespace ActivePrintSystem
                 {
                     // The executable path is wrapped in quotes so that a path containing spaces is
                     // read as one command.
-                    if (value)
-                        Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").SetValue("PRIVOMEXActivePrint_5", "\"" + Application.ExecutablePath + "\"", RegistryValueKind.String);
-                    else
-                        Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").DeleteValue("PRIVOMEXActivePrint_5", false);
+                    using (RegistryKey run = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run"))
+                    {
+                        if (value)
+                            run.SetValue("PRIVOMEXActivePrint_5", "\"" + Application.ExecutablePath + "\"", RegistryValueKind.String);
+                        else
+                            run.DeleteValue("PRIVOMEXActivePrint_5", false);
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -141,27 +144,28 @@ namespace ActivePrintSystem
         #region ctor
 
         /// <summary>
-        /// Dispose assumes every field was created. If any constructor try block failed, that field
-        /// is null and this method throws at that point, leaving the later resources undisposed.
+        /// A field that a failed constructor step left null is skipped, so the later resources are
+        /// still disposed.
         /// </summary>
         public void Dispose()
         {
             if (_nwc != null)
                 _nwc.ReleaseHandle();
 
-            _license_timer.Stop();
-            _license_timer.Dispose();
+            _license_timer?.Stop();
+            _license_timer?.Dispose();
 
-            _wireless_timer.Stop();
-            _wireless_timer.Dispose();
+            _wireless_timer?.Stop();
+            _wireless_timer?.Dispose();
 
             // The icon is hidden before disposal so that no stale icon lingers in the notification
             // area.
-            _notifyicon.Visible = false;
-            _notifyicon.Dispose();
+            if (_notifyicon != null)
+                _notifyicon.Visible = false;
+            _notifyicon?.Dispose();
 
-            _astrans.Dispose();
-            _nettrans.Dispose();
+            _astrans?.Dispose();
+            _nettrans?.Dispose();
         }
 
         public Program()
@@ -323,14 +327,16 @@ namespace ActivePrintSystem
             try
             {
                 // This runs on a timer thread. If the transport failed to build, the field is null
-                // and the catch creates a new one, without attaching OnPrintJobReady and without
-                // calling Initialize.
+                // and the catch builds and starts a new one in place of the old.
                 _nettrans.Reset(true);
             }
             catch (NullReferenceException nex)
             {
                 LoggingClass.ShowError(nex);
+                _nettrans?.Dispose();
                 _nettrans = new NetworkTransport();
+                _nettrans.OnPrintJobReady += new TransportEvent(OnPrintJobReady);
+                _nettrans.Initialize();
             }
             catch (Exception ex)
             {
@@ -443,12 +449,12 @@ namespace ActivePrintSystem
                 {
                     // The event type is matched against each transport's own TransportType. Events
                     // that match neither are ignored.
-                    if (e.EventType == _astrans.TransportType)
+                    if (e.EventType == _astrans?.TransportType)
                     {
                         PrintingBubble(e.PrintQueueClass.PrintJobs.Count, "ActiveSync");
                         e.PrintQueueClass.PrintMe();
                     }
-                    else if (e.EventType == _nettrans.TransportType)
+                    else if (e.EventType == _nettrans?.TransportType)
                     {
                         PrintingBubble(e.PrintQueueClass.PrintJobs.Count, "TCP/IP Network");
                         e.PrintQueueClass.PrintMe();

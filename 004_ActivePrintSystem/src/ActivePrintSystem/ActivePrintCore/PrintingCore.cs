@@ -36,11 +36,11 @@ namespace ActivePrintSystem.ActivePrintCore
 				else
 					Pinvoke.PrintWithSettingsNat(full_path, pjc.Copies, pjc.PrintQualityInt32, pjc.ColorTypeInt32, pjc.PaperOrientationInt32);
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
-				// Exceptions are not rethrown, but the finally block still restores the previous
-				// default.
-				ex.ToString();
+				// Rethrown, so the caller logs the job as failed; the finally block still restores
+				// the previous default.
+				throw;
 			}
 			finally
 			{
@@ -97,6 +97,7 @@ namespace ActivePrintSystem.ActivePrintCore
 			// Waits at most 120000 ms (two minutes). On timeout it returns without ending the
 			// process.
 			printer_process.WaitForExit((int)new TimeSpan(0, 2, 0).TotalMilliseconds);
+			printer_process.Close();
 		}
 
 		public static string GetDefaultPrinter ()
@@ -231,9 +232,9 @@ namespace ActivePrintSystem.ActivePrintCore
 							return false;
 						}
 
-						// A missing DefaultExport value casts to null, which differs from "Binary
-						// Copy", so the file is converted.
-						if((string)rk.GetValue("DefaultExport") == "Binary Copy")
+						// A missing DefaultExport value names no converter, so it reads as "Binary
+						// Copy" and the file is printed as it is.
+						if((string)rk.GetValue("DefaultExport", "Binary Copy") == "Binary Copy")
 						{
 							rk.Close();
 							return false;

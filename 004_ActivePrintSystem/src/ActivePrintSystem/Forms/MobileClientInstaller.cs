@@ -248,12 +248,12 @@ namespace ActivePrintSystem.Forms
         }
 
         /// <summary>
-        /// Overwrites the ini with a single-component description naming one CAB. Encoding.UTF8
-        /// writes a byte-order mark first.
+        /// Overwrites the ini with a single-component description naming one CAB, in UTF-8 with no
+        /// byte-order mark, so the first section header starts the file.
         /// </summary>
         private void WriteSetupIni(string cabname)
         {
-            using (StreamWriter w = new StreamWriter(SetupIniPath, false, System.Text.Encoding.UTF8))
+            using (StreamWriter w = new StreamWriter(SetupIniPath, false, new System.Text.UTF8Encoding(false)))
             {
                 w.WriteLine("[CEAppManager]");
                 w.WriteLine("Version      = 1.0");
@@ -279,12 +279,14 @@ namespace ActivePrintSystem.Forms
             {
                 RegistryKey key = Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\App Paths\\CEAppMgr.exe");
                 string runString = key.GetValue("") as string;
+                key.Close();
                 if (runString != null)
                 {
                     Process process = Process.Start(string.Format("\"{0}\"", runString), ((arg == null) ? "" : string.Format("\"{0}\"", arg)));
                     // Blocks the UI thread until the app manager exits, so the shared Setup.ini is
                     // not rewritten while it is still being read.
                     process.WaitForExit();
+                    process.Close();
                     return true;
                 }
                 return false;
@@ -309,10 +311,9 @@ namespace ActivePrintSystem.Forms
             {
                 if (fbd.ShowDialog(this) == DialogResult.OK)
                 {
-                    // File.Copy without overwrite throws IOException if a file of that name
-                    // already exists in the chosen folder.
-                    System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab));
-                    System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName));
+                    // Files of the same name already in the chosen folder are overwritten.
+                    System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab), true);
+                    System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName), true);
                     MessageBox.Show("The ActivePrint Mobile Client CAB files have been extracted to the directory you have chosen. To Install the Mobile Client, simply copy those CAB files to your device and run them using the File Explorer.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
@@ -329,8 +330,8 @@ namespace ActivePrintSystem.Forms
                     {
                         if (fbd.ShowDialog(this) == DialogResult.OK)
                         {
-                            System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab));
-                            System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName));
+                            System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab), true);
+                            System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName), true);
                             MessageBox.Show("The ActivePrint Mobile Client CAB files have been extracted to the directory you have chosen. To Install the Mobile Client, simply copy those CAB files to your device and run them using the File Explorer.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             return;
                         }
@@ -354,8 +355,8 @@ namespace ActivePrintSystem.Forms
                     //Let Them Pick a directory
                     if (fbd.ShowDialog(this) == DialogResult.OK)
                     {
-                        System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab));
-                        System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName));
+                        System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab), true);
+                        System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName), true);
                         MessageBox.Show("The ActivePrint Mobile Client CAB files have been extracted to the directory you have chosen. To Install the Mobile Client, simply copy those CAB files to your device and run them using the File Explorer.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         return;
                     }
@@ -380,8 +381,8 @@ namespace ActivePrintSystem.Forms
             {
                 if (fbd.ShowDialog(this) == DialogResult.OK)
                 {
-                    System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab));
-                    System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName));
+                    System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab), true);
+                    System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName), true);
                     MessageBox.Show("The ActivePrint Mobile Client CAB files have been extracted to the directory you have chosen. To Install the Mobile Client, simply copy those CAB files to your device and run them using the File Explorer.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
@@ -396,8 +397,8 @@ namespace ActivePrintSystem.Forms
                     {
                         if (fbd.ShowDialog(this) == DialogResult.OK)
                         {
-                            System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab));
-                            System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName));
+                            System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab), true);
+                            System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName), true);
                             MessageBox.Show("The ActivePrint Mobile Client CAB files have been extracted to the directory you have chosen. To Install the Mobile Client, simply copy those CAB files to your device and run them using the File Explorer.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             return;
                         }
@@ -418,8 +419,8 @@ namespace ActivePrintSystem.Forms
                     //Let Them Pick a directory
                     if (fbd.ShowDialog(this) == DialogResult.OK)
                     {
-                        System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab));
-                        System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName));
+                        System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab), true);
+                        System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName), true);
                         MessageBox.Show("The ActivePrint Mobile Client CAB files have been extracted to the directory you have chosen. To Install the Mobile Client, simply copy those CAB files to your device and run them using the File Explorer.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         return;
                     }

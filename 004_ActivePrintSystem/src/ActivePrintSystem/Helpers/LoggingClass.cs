@@ -105,7 +105,7 @@ namespace ActivePrintSystem.Helpers
                         DateTime dt = entry.TimeGenerated;
                         string type = entry.EntryType.ToString();
                         string message = entry.Message;
-                        sw.WriteLine("{0},{1},\"{2}\"", type, dt.ToString(), message);
+                        sw.WriteLine("{0},{1},\"{2}\"", type, dt.ToString(), message.Replace("\"", "\"\""));
                     }
                     el.Close();
 
