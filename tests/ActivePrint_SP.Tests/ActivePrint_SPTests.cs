@@ -301,6 +301,27 @@ namespace ActivePrint_SP.Tests
 		}
 
 		[Fact]
+		public void PropertiesCancelKeepsTheJob()
+		{
+			ClassicTransport.Default.SendOneFile("letter.txt", new byte[] { 1 });
+			Assert.Equal(PrintQueueClass.Enums.PaperOrientation.Portrait, Queue[0].PaperOrientation);
+
+			using (PrintJobsForm form = new PrintJobsForm())
+			{
+				ListView list = (ListView)Member(form, "queue_lst");
+				Assert.NotEqual(IntPtr.Zero, list.Handle);
+				list.Items[0].Selected = true;
+				Answering(() => Invoke(form, "Mnu_Properties_Click"), dialog =>
+				{
+					((ComboBox)Member(dialog, "paperorientation_combo")).SelectedIndex = 1;
+					Invoke(dialog, "Mnu_Cancel_Click");
+				});
+			}
+
+			Assert.Equal(PrintQueueClass.Enums.PaperOrientation.Portrait, Queue[0].PaperOrientation);
+		}
+
+		[Fact]
 		public void ClipboardTextIsShownAndQueued()
 		{
 			Clipboard.SetText("copied\r\ntext");
@@ -393,6 +414,56 @@ namespace ActivePrint_SP.Tests
 		}
 
 		[Fact]
+		public void ExportToACardThatCannotBeWrittenShowsTheErrorAndKeepsTheDialogOpen()
+		{
+			// A file where the card's folder should be, so the export folder cannot be made on it.
+			string card = Path.Combine(Path.GetTempPath(), "activeprint_sp_card_" + Guid.NewGuid().ToString("N"));
+			File.WriteAllText(card, "not a folder");
+			string helper = Path.Combine(Path.GetTempPath(), "activeprint_sp_helper.exe");
+			File.WriteAllText(helper, "helper");
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\ActivePrintToGo"))
+			{
+				key.SetValue("Source", helper);
+			}
+			ClassicTransport.Default.SendOneFile("export.txt", new byte[] { 5 });
+			bool open = false;
+
+			List<string> captions;
+			using (SendPrintJobsForm form = new SendPrintJobsForm())
+			{
+				captions = Answering(() => KeyDown(form, Keys.D4), dialog =>
+				{
+					if (dialog.Text == "ActivePrint - ToGo")
+					{
+						dialog.BeginInvoke(new Action(() =>
+						{
+							try
+							{
+								((ListView)Member(dialog, "drivelist_list")).Items.Add(card).Selected = true;
+								Invoke(dialog, "Mnu_Next_Click");
+								open = dialog.Visible;
+							}
+							finally
+							{
+								dialog.Close();
+							}
+						}));
+					}
+					else
+					{
+						ClickButton(dialog, "No");
+						dialog.Close();
+					}
+				});
+			}
+
+			Assert.True(open);
+			Assert.Equal(new string[] { "ActivePrint - ToGo", "", "Empty Print Queue?" }, captions);
+			Assert.Single(Queue);
+			File.Delete(card);
+		}
+
+		[Fact]
 		public void WirelessSendHandsTheQueueToTheDesktopAndEmptiesIt()
 		{
 			ClassicTransport.Default.SendOneFile("wireless.txt", Encoding.UTF8.GetBytes("over the air"));
@@ -458,6 +529,19 @@ namespace ActivePrint_SP.Tests
 				Answering(() => Invoke(form, "Mnu_DeleteServer_Click"), dialog => ClickButton(dialog, "Yes"));
 				Assert.Empty(Settings.Default.WirelessServers);
 			}
+		}
+
+		[Fact]
+		public void PortEditedWithNoServerIsLeftAsTypedAndNotSaved()
+		{
+			using (WirelessSendForm form = new WirelessSendForm(new PrintQueueClass()))
+			{
+				TextBox port = (TextBox)Member(form, "portnumber_txt");
+				port.Text = "800";
+				port.Text = "";
+				Assert.Equal("", port.Text);
+			}
+			Assert.Empty(Settings.Default.WirelessServers);
 		}
 	}
 }

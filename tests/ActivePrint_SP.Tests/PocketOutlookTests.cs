@@ -79,6 +79,12 @@ see attached.</BodyText><Attachment>invoice.pdf</Attachment></EmailMessage></Fol
 			return caption;
 		}
 
+		static string LastJobFileName()
+		{
+			var jobs = Settings.Default.PrintQueueClass.PrintJobs;
+			return jobs[jobs.Count - 1].FileName;
+		}
+
 		[Theory]
 		[InlineData("Appointments", "Dentist", "12 High Street|Private|90|Bring the card")]
 		[InlineData("Contacts", "Miller, Anna", "Miller &amp; Sons|Leeds|http://www.example.com/")]
@@ -111,6 +117,22 @@ see attached.</BodyText><Attachment>invoice.pdf</Attachment></EmailMessage></Fol
 			}
 		}
 
+		[Theory]
+		[InlineData("<BodyText>No subject line here</BodyText>", "No subject line h.html")]
+		[InlineData("<Subject></Subject>", ".html")]
+		public void EmailMessageWithoutSubjectOrBodyTextPrints(string fields, string file)
+		{
+			string store = "<PocketOutlook><EmailAccount Name='Mail'><Folder Name='Inbox'><EmailMessage><From>accounts@example.com</From>"
+				+ fields + "</EmailMessage></Folder></EmailAccount></PocketOutlook>";
+			using (EmailFolderForm form = new EmailFolderForm(OpenStore(store), "Mail", "Inbox"))
+			{
+				string page;
+				Assert.Equal("Success", PrintFirst(form, "message_lst", out page));
+				Assert.Contains("None", page);
+				Assert.Equal(file, LastJobFileName());
+			}
+		}
+
 		[Fact]
 		public void SmsMessageFromStandardFolderPrints()
 		{
@@ -130,6 +152,19 @@ see attached.</BodyText><Attachment>invoice.pdf</Attachment></EmailMessage></Fol
 				Assert.Contains("<title>SMS Message</title>", page);
 				Assert.Contains("+44 7700 900123", page);
 				Assert.Contains("Running late<br>", page);
+			}
+		}
+
+		[Fact]
+		public void SmsMessageWithoutBodyPrints()
+		{
+			string store = "<PocketOutlook><SmsAccount Name='SMS'><Inbox><SmsMessage><From>+44 7700 900123</From></SmsMessage></Inbox></SmsAccount></PocketOutlook>";
+			using (EmailFolderForm form = new EmailFolderForm(OpenStore(store), "SMS", "Inbox"))
+			{
+				string page;
+				Assert.Equal("Success", PrintFirst(form, "message_lst", out page));
+				Assert.Contains("+44 7700 900123", page);
+				Assert.Equal(".html", LastJobFileName());
 			}
 		}
 

@@ -236,15 +236,16 @@ namespace ActivePrint_SP.Forms
                     // written back into _queue.
                     PrintJobProperties jobProp = new PrintJobProperties(Internals.Settings.Default.PrintQueueClass.PrintJobs[this.queue_lst.SelectedIndices[0]]);
 
-                    jobProp.ShowDialog();
+                    // Only OK replaces the job and saves it, as in the Enter key handler below;
+                    // Cancel leaves the queue as it was.
+                    if (jobProp.ShowDialog() == DialogResult.OK)
+                    {
+                        _queue.PrintJobs[this.queue_lst.SelectedIndices[0]] = jobProp.PrintJobClass;
 
-                    // The job is replaced whatever result the dialog returns. The Enter key
-                    // handler below only replaces it on OK.
-                    _queue.PrintJobs[this.queue_lst.SelectedIndices[0]] = jobProp.PrintJobClass;
+                        Internals.Settings.Default.SaveQueueClass(_queue);
 
-                    Internals.Settings.Default.SaveQueueClass(_queue);
-
-                    SetQueueList();
+                        SetQueueList();
+                    }
 
                 }
             }
@@ -274,8 +275,8 @@ namespace ActivePrint_SP.Forms
 
                         if (jobProp.ShowDialog() == DialogResult.OK)
                         {
-                            // The wait cursor is reset only when these steps succeed. If an
-                            // exception occurs, the catch block does not restore it.
+                            // The wait cursor is reset when these steps succeed, and by the
+                            // catch block when they throw.
                             Cursor.Current = Cursors.WaitCursor;
                             _queue.PrintJobs[this.queue_lst.SelectedIndices[0]] = jobProp.PrintJobClass;
 
@@ -287,7 +288,7 @@ namespace ActivePrint_SP.Forms
                     }
                 }
 
-                catch (Exception ex) { Helpers.ErrorHandler.ShowError(ex); }
+                catch (Exception ex) { Cursor.Current = Cursors.Default; Helpers.ErrorHandler.ShowError(ex); }
 
 
             }

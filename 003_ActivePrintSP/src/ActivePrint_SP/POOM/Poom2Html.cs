@@ -500,8 +500,9 @@ namespace ActivePrint_SP.POOM
         {
             PrintQueueClass.PrintJobClass pjc = new PrintQueueClass.PrintJobClass();
             // The file name is at most the first 17 characters of the body, for example "Meet at
-            // the cafe " + ".html". Body is used without a null check here.
-            pjc.FileName = msg.Body.Substring(0, Math.Min(17, msg.Body.Length)) + ".html";
+            // the cafe " + ".html". A null body counts as empty.
+            string body = msg.Body ?? string.Empty;
+            pjc.FileName = body.Substring(0, Math.Min(17, body.Length)) + ".html";
             pjc.Buffer = Encoding.UTF8.GetBytes(ConvertSmsMessage(msg));
             return pjc;
         }
@@ -511,12 +512,13 @@ namespace ActivePrint_SP.POOM
         public static PrintQueueClass.PrintJobClass EmailMessagePrintJob(EmailMessage msg)
         {
             PrintQueueClass.PrintJobClass pjc = new PrintQueueClass.PrintJobClass();
-            // Falls back to the first 17 characters of the body text when the subject is empty.
-            // Subject is dereferenced without a null check here.
-            if (msg.Subject.Length > 0)
+            // Falls back to the first 17 characters of the body text when the subject is null or
+            // empty; a null body text counts as empty.
+            string body = msg.BodyText ?? string.Empty;
+            if (!String2.IsNullOrEmpty(msg.Subject))
                 pjc.FileName = msg.Subject + ".html";
             else
-                pjc.FileName = msg.BodyText.Substring(0, Math.Min(17, msg.BodyText.Length)) + ".html";
+                pjc.FileName = body.Substring(0, Math.Min(17, body.Length)) + ".html";
             pjc.Buffer = Encoding.UTF8.GetBytes(ConvertEmailMessage(msg));
             return pjc;
         }

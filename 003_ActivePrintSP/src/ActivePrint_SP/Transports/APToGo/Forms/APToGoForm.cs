@@ -140,6 +140,13 @@ namespace ActivePrint_SP.Transports.APToGo.Forms
             File.Delete(PrintQuaueExportPath);
           FileEx.WriteAllBytes(PrintQuaueExportPath, _pqc.XMLData);
         }
+        catch (Exception ex)
+        {
+          // A card that is gone, full or write-protected shows the error and leaves the dialog
+          // open, so another card can be chosen.
+          ErrorHandler.ShowError(ex);
+          return;
+        }
         finally
         {
           // Restored in finally so a failed copy or write does not leave the wait cursor showing.

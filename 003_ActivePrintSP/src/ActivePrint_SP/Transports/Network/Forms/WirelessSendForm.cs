@@ -119,10 +119,14 @@ namespace ActivePrint_SP.Transports.Network.Forms
 
     /// <summary>
     /// A number is saved straight away as the selected server's port; anything else is replaced by
-    /// the stored port, which raises this event again with a valid value.
+    /// the stored port, which raises this event again with a valid value. With no server selected
+    /// there is no port to save or restore, so the text is left as it is.
     /// </summary>
     private void portnumber_txt_TextChanged(object sender, EventArgs e)
     {
+      if (SelectedAddress == null)
+        return;
+
       if (SelectedPortIsValid)
       {
         Settings.Default.AddServer(SelectedAddress, SelectedPort);
