@@ -68,15 +68,21 @@ namespace ActivePrint_SP.ActivePrintCore
             XmlTextReader reader = new XmlTextReader(File.OpenRead(fullpath));
             reader.XmlResolver = null;
 
-            while (reader.Read())
+            try
             {
-                if (reader.NodeType == XmlNodeType.Element && reader.Name == "PrintJobClass")
+                while (reader.Read())
                 {
-                    array.Add(reader.GetAttribute("FileName"));
+                    if (reader.NodeType == XmlNodeType.Element && reader.Name == "PrintJobClass")
+                    {
+                        array.Add(reader.GetAttribute("FileName"));
+                    }
                 }
             }
-
-            reader.Close();
+            finally
+            {
+                // Closed also when a malformed file makes Read throw, so the file is not left open.
+                reader.Close();
+            }
 
             return ((string[])array.ToArray(typeof(string)));
         }

@@ -477,6 +477,7 @@ namespace ActivePrint_SP.Forms
                 MessageViewer viewer = new MessageViewer(this.CurrentMessagePreviewTitle, this.CurrentMessagePreview);
                 // Modal, so this list cannot be used while the message is open.
                 viewer.ShowDialog();
+                viewer.Dispose();
             }
         }
     }

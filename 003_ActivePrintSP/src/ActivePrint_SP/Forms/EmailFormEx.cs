@@ -156,6 +156,7 @@ namespace ActivePrint_SP.Forms
 
                 EmailFolderForm form = new EmailFolderForm(_session, service, folder);
                 form.ShowDialog();
+                form.Dispose();
             }
             catch (Exception ex)
             {
@@ -190,6 +191,7 @@ namespace ActivePrint_SP.Forms
 
                     EmailFolderForm form = new EmailFolderForm(_session, service, folder);
                     form.ShowDialog();
+                    form.Dispose();
                 }
             }
         }

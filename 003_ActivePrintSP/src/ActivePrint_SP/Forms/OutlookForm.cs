@@ -54,12 +54,12 @@ namespace ActivePrint_SP.Forms
 				label5.Width = this.Width - label5.Left - 3;
 
 				// Every resize builds new fonts, with the heading at 9 points and the list items
-				// at 8 points.
-				label1.Font = new Font(label1.Font.Name,9f,FontStyle.Regular);
-				label2.Font = new Font(label2.Font.Name,8f,FontStyle.Regular);
-				label3.Font = new Font(label3.Font.Name,8f,FontStyle.Regular);
-				label4.Font = new Font(label4.Font.Name,8f,FontStyle.Regular);
-				label5.Font = new Font(label5.Font.Name,8f,FontStyle.Regular);
+				// at 8 points, and disposes the fonts they replace.
+				using (Font old = label1.Font) label1.Font = new Font(old.Name,9f,FontStyle.Regular);
+				using (Font old = label2.Font) label2.Font = new Font(old.Name,8f,FontStyle.Regular);
+				using (Font old = label3.Font) label3.Font = new Font(old.Name,8f,FontStyle.Regular);
+				using (Font old = label4.Font) label4.Font = new Font(old.Name,8f,FontStyle.Regular);
+				using (Font old = label5.Font) label5.Font = new Font(old.Name,8f,FontStyle.Regular);
 
 			}
 		}
@@ -211,10 +211,10 @@ namespace ActivePrint_SP.Forms
 				{
 					ex.ToString();
 
-					// The child form is only closed here, and any error it raised is still shown
-					// to the user.
+					// The child form is disposed here, and any error it raised is still shown to
+					// the user.
 					if (frm != null)
-						frm.Close();
+						frm.Dispose();
 					Helpers.ErrorHandler.ShowError(ex);
 				}
 			}
@@ -234,7 +234,7 @@ namespace ActivePrint_SP.Forms
 					ex.ToString();
 
 					if (frm != null)
-						frm.Close();
+						frm.Dispose();
 					Helpers.ErrorHandler.ShowError(ex);
 				}
 			}
@@ -252,7 +252,7 @@ namespace ActivePrint_SP.Forms
 					ex.ToString();
 
 					if (frm != null)
-						frm.Close();
+						frm.Dispose();
 					Helpers.ErrorHandler.ShowError(ex);
 				}
 			}
@@ -270,7 +270,7 @@ namespace ActivePrint_SP.Forms
 					ex.ToString();
 
 					if (frm != null)
-						frm.Close();
+						frm.Dispose();
 					Helpers.ErrorHandler.ShowError(ex);
 				}
 			}

@@ -167,6 +167,7 @@ namespace ActivePrint_SP.Forms
                 {
                     ClassicMessage cMsg = new ClassicMessage();
                     cMsg.ShowDialog();
+                    cMsg.Dispose();
                 }
                 catch (Exception ex) { Helpers.ErrorHandler.ShowError(ex); }
             }

@@ -23,6 +23,7 @@ namespace ActivePrint_SP.Helpers
                     {
                         ClipboardViewText cvt = new ClipboardViewText(text);
                         cvt.ShowDialog();
+                        cvt.Dispose();
                         return true;
                     }
                     else
@@ -39,6 +40,7 @@ namespace ActivePrint_SP.Helpers
                         {
                             ClipboardViewImage cvi = new ClipboardViewImage(bmp);
                             cvi.ShowDialog();
+                            cvi.Dispose();
                             return true;
                         }
                     }

@@ -43,6 +43,7 @@ namespace ActivePrint_SP.Transports.APToGo
     {
       APToGoForm apForm = new APToGoForm(pqc);
       apForm.ShowDialog();
+      apForm.Dispose();
       // Success is returned whatever the user did in the dialog, including closing it without
       // exporting.
       return TransportResult.Success;

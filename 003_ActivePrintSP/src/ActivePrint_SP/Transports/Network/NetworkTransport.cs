@@ -38,6 +38,7 @@ namespace ActivePrint_SP.Transports.Network
             // Blocks until the dialog closes. Success is returned regardless of what happens in
             // the dialog.
             f.ShowDialog();
+            f.Dispose();
             return TransportResult.Success;
         }
     }

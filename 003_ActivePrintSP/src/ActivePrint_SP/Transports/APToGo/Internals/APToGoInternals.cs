@@ -21,7 +21,9 @@ namespace ActivePrint_SP.Transports.APToGo.Internals
       {
         // A registry "Source" value takes priority; the application's own folder is checked only
         // when that value is empty or absent.
-        String regAPToGoLocation = ((String)APToGoRoot.GetValue("Source", String.Empty));
+        RegistryKey root = APToGoRoot;
+        String regAPToGoLocation = ((String)root.GetValue("Source", String.Empty));
+        root.Close();
         if (regAPToGoLocation == String.Empty)
         {
           string runningLocation = Path.Combine(ApplicationEx.StartupPath, "APToGo.exe");
