@@ -220,6 +220,26 @@ namespace ActivePrint.Tests
 		}
 
 		[Fact]
+		public void PropertiesCancelKeepsTheJob()
+		{
+			ClassicTransport.Default.SendOneFile("letter.txt", new byte[] { 1 });
+
+			using (PrintJobsForm form = new PrintJobsForm())
+			{
+				ListView list = (ListView)Member(form, "queue_lst");
+				Assert.NotEqual(IntPtr.Zero, list.Handle);
+				list.Items[0].Selected = true;
+				Answering(() => Invoke(form, "CtxMnu_PrintJobProperties_Click"), dialog =>
+				{
+					((NumericUpDown)Member(dialog, "copies_updn")).Value = 3;
+					Invoke(dialog, "Mnu_Cancel_Click");
+				});
+			}
+
+			Assert.Equal(1, Queue[0].Copies);
+		}
+
+		[Fact]
 		public void ClipboardTextIsShownAndQueued()
 		{
 			Clipboard.SetText("copied\r\ntext");
@@ -259,6 +279,9 @@ namespace ActivePrint.Tests
 			}
 
 			Assert.Equal("clipboardcontent_image.bmp", Queue[0].FileName);
+			// 10 pixels of 3 bytes make 30 bytes a row, padded to 32; the header's file size agrees.
+			Assert.Equal(54 + 3 * 32, Queue[0].Buffer.Length);
+			Assert.Equal(Queue[0].Buffer.Length, BitConverter.ToInt32(Queue[0].Buffer, 2));
 			Bitmap queued = new Bitmap(new MemoryStream(Queue[0].Buffer));
 			Assert.Equal(image.Size, queued.Size);
 			for (int y = 0; y < image.Height; y++)

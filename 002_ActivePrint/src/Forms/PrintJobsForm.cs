@@ -193,14 +193,17 @@ namespace ActivePrint.Forms
                     // The job is read from the settings queue, while the write back below goes to
                     // the _queue field.
                     PrintJobProperties pjp = new PrintJobProperties(ActivePrint.Internals.Settings.Default.PrintQueueClass.PrintJobs[queue_lst.SelectedIndices[0]]);
-                    // The dialog result is not checked, so Cancel still saves what the dialog
-                    // changed.
-                    pjp.ShowDialog();
-                    // Uses the selected index again after the dialog closes; the list is not
-                    // rebuilt until after this write.
-                    _queue.PrintJobs[queue_lst.SelectedIndices[0]] = pjp.PrintJobClass;
-                    ActivePrint.Internals.Settings.Default.SaveQueueClass(_queue);
-                    SetQueueList();
+                    // Only OK writes the edited job back and saves it; Cancel leaves the queue as
+                    // it was.
+                    if (pjp.ShowDialog() == DialogResult.OK)
+                    {
+                        // Uses the selected index again after the dialog closes; the list is not
+                        // rebuilt until after this write.
+                        _queue.PrintJobs[queue_lst.SelectedIndices[0]] = pjp.PrintJobClass;
+                        ActivePrint.Internals.Settings.Default.SaveQueueClass(_queue);
+                        SetQueueList();
+                    }
+                    pjp.Dispose();
                 }
             }
             catch (Exception e1)
