@@ -111,6 +111,37 @@ see attached.</BodyText><Attachment>invoice.pdf</Attachment></EmailMessage></Fol
 			}
 		}
 
+		[Theory]
+		[InlineData("Mail", "<EmailAccount Name='Mail'><Folder Name='Inbox'><EmailMessage><BodyText>No subject</BodyText></EmailMessage></Folder></EmailAccount>", "<title>None</title>")]
+		[InlineData("Mail", "<EmailAccount Name='Mail'><Folder Name='Inbox'><EmailMessage><Subject></Subject></EmailMessage></Folder></EmailAccount>", "<title></title>")]
+		[InlineData("SMS", "<SmsAccount Name='SMS'><Inbox><SmsMessage><From>+44 7700 900123</From></SmsMessage></Inbox></SmsAccount>", "<title>SMS Message</title>")]
+		public void MessageWithoutSubjectOrBodyPrints(string account, string store, string title)
+		{
+			using (EmailFolderForm form = new EmailFolderForm(OpenStore("<PocketOutlook>" + store + "</PocketOutlook>"), account, "Inbox"))
+			{
+				string page;
+				Assert.Equal("Success", PrintFirst(form, "message_lst", out page));
+				Assert.Contains(title, page);
+			}
+		}
+
+		[Fact]
+		public void MessageViewAndPrintWithNoRowSelectedDoNothing()
+		{
+			int queued = Settings.Default.PrintQueueClass.PrintJobs.Count;
+
+			using (EmailFolderForm form = new EmailFolderForm(OpenStore(Store), "Mail", "Inbox"))
+			{
+				Assert.Empty(ActivePrintTests.Answering(() =>
+				{
+					ActivePrintTests.Invoke(form, "CtxMnu_View_Click");
+					ActivePrintTests.Invoke(form, "Mnu_PrintMessage_Click");
+				}, null));
+			}
+
+			Assert.Equal(queued, Settings.Default.PrintQueueClass.PrintJobs.Count);
+		}
+
 		[Fact]
 		public void SmsMessageFromStandardFolderPrints()
 		{

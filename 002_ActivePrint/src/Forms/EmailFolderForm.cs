@@ -475,13 +475,26 @@ namespace ActivePrint.Forms
 
 		private void CtxMnu_View_Click(object sender, EventArgs e)
 		{
+			// With no row selected there is no message to view.
+			if (message_lst.SelectedIndices.Count == 0)
+			{
+				return;
+			}
+
 			MessageViewer preview = 
 				new MessageViewer(this.CurrentMessagePreviewTitle, this.CurrentMessagePreview);
 			preview.ShowDialog();
+			preview.Dispose();
 		}
 
 		private void PrintSelected()
 		{
+			// With no row selected there is nothing to print and nothing is reported.
+			if (message_lst.SelectedIndices.Count == 0)
+			{
+				return;
+			}
+
 			// Which print job is built depends on whether the service is the SMS account, the same
 			// test that decided how the list was filled.
 			if (SmsAccountSelected)

@@ -564,8 +564,9 @@ namespace ActivePrint.POOM
 			PrintJobClass pj = new PrintJobClass();
 
 			// Only the first 17 characters of the text name the file; a shorter body is used
-			// whole, so Substring never runs past the end.
-			pj.FileName = msg.Body.Substring(0, Math.Min(17, msg.Body.Length)) + ".html";
+			// whole, so Substring never runs past the end. A null body counts as empty.
+			string body = msg.Body ?? string.Empty;
+			pj.FileName = body.Substring(0, Math.Min(17, body.Length)) + ".html";
 
 			pj.Buffer = System.Text.Encoding.UTF8.GetBytes(ConvertSmsMessage(msg));
 
@@ -576,15 +577,16 @@ namespace ActivePrint.POOM
 		{
 			PrintJobClass pj = new PrintJobClass();
 
-			if (msg.Subject.Length > 0)
+			if (!String2.IsNullOrEmpty(msg.Subject))
 			{
 				pj.FileName = msg.Subject + ".html";
 			}
 			else
 			{
 				// With no subject, up to the first 17 characters of the body name the file
-				// instead.
-				pj.FileName = msg.BodyText.Substring(0, Math.Min(17, msg.BodyText.Length)) + ".html";
+				// instead; a null body counts as empty.
+				string body = msg.BodyText ?? string.Empty;
+				pj.FileName = body.Substring(0, Math.Min(17, body.Length)) + ".html";
 			}
 
 			pj.Buffer = System.Text.Encoding.UTF8.GetBytes(ConvertEmailMessage(msg));
