@@ -65,15 +65,21 @@ namespace ActivePrint.ActivePrintCore
 		{
 			ArrayList al = new ArrayList();
 			XmlTextReader xmltr = new XmlTextReader(File.OpenRead(fullpath));
-			xmltr.XmlResolver = null;
-			while(xmltr.Read())
+			try
 			{
-				if(xmltr.NodeType == XmlNodeType.Element && xmltr.Name == "PrintJobClass")
+				xmltr.XmlResolver = null;
+				while(xmltr.Read())
 				{
-					al.Add(xmltr.GetAttribute("FileName"));
+					if(xmltr.NodeType == XmlNodeType.Element && xmltr.Name == "PrintJobClass")
+					{
+						al.Add(xmltr.GetAttribute("FileName"));
+					}
 				}
 			}
-			xmltr.Close();
+			finally
+			{
+				xmltr.Close();
+			}
 			return (string[])al.ToArray(typeof(string));
 		}
 		#endregion

@@ -18,14 +18,14 @@ namespace ActivePrint.Forms
 		}
 
 		/// <summary>
-		/// Keeps the label sized to the client area so the text rewraps whenever the form is
-		/// resized.
+		/// Keeps the label sized to the client area less its 3-pixel offset so the text rewraps
+		/// whenever the form is resized.
 		/// </summary>
 		private void ClassicMessage_Resize(object sender, EventArgs e)
 		{
 			label1.Left = 3;
 			label1.Top = 3;
-			label1.Size = ClientSize;
+			label1.Size = new Size(ClientSize.Width - 3, ClientSize.Height - 3);
 		}
 
 		/// <summary>

@@ -201,6 +201,7 @@ namespace ActivePrint.Forms
 			EmailFolderForm b=new EmailFolderForm(_session, serviceName, folderName);
 			
 			b.ShowDialog();
+			b.Dispose();
 		}
 		#endregion
 	}

@@ -202,15 +202,15 @@ namespace ActivePrint.Forms
 		{
 			EmailFormEx frmemail = null;
 			try {
-				// On success the child form is disposed after its dialog closes. If it fails, it
-				// is only closed, and then the error is shown.
+				// The child form is disposed after its dialog closes, or before the error is shown
+				// if it fails.
 				frmemail = new EmailFormEx(_session);
 				frmemail.ShowDialog();
 				frmemail.Dispose();
 			}catch(Exception ex) {
 				ex.ToString();
 				if(frmemail != null)
-					frmemail.Close();
+					frmemail.Dispose();
 				ErrorHandler.ShowError(ex);
 			}
 		}
@@ -228,7 +228,7 @@ namespace ActivePrint.Forms
 			} catch(Exception ex) {
 				ex.ToString();
 				if(frmappoin != null)
-					frmappoin.Close();
+					frmappoin.Dispose();
 				ErrorHandler.ShowError(ex);
 			}
 		}
@@ -243,7 +243,7 @@ namespace ActivePrint.Forms
 			}catch(Exception ex) {
 				ex.ToString();
 				if(frmContacts != null)
-					frmContacts.Close();
+					frmContacts.Dispose();
 				ErrorHandler.ShowError(ex);
 			}
 		}
@@ -258,7 +258,7 @@ namespace ActivePrint.Forms
 			}catch(Exception ex) {
 				ex.ToString();
 				if(frmTask != null)
-					frmTask.Close();
+					frmTask.Dispose();
 				ErrorHandler.ShowError(ex);
 			}
 		}

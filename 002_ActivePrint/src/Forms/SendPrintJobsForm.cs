@@ -221,6 +221,7 @@ namespace ActivePrint.Forms
             {
                 ClassicMessage m = new ClassicMessage();
                 m.ShowDialog();
+                m.Dispose();
             }
             catch (Exception ex)
             {

@@ -25,6 +25,7 @@ namespace ActivePrint.Helpers
                     {
                         Forms.ClipboardViewText viewer = new ActivePrint.Forms.ClipboardViewText(viewAbleText);
                         viewer.ShowDialog();
+                        viewer.Dispose();
                         return true;
                     }
                     else
@@ -39,6 +40,7 @@ namespace ActivePrint.Helpers
                         {
                             ActivePrint.Forms.ClipboardViewImage viewer = new ActivePrint.Forms.ClipboardViewImage(viewAbleImage);
                             viewer.ShowDialog();
+                            viewer.Dispose();
                             return true;
 
                         }

@@ -52,6 +52,7 @@ namespace ActivePrint.Transports.APToGo
         {
             APToGoForm tgf = new APToGoForm(pqc);
             tgf.ShowDialog();
+            tgf.Dispose();
 
             return TransportResult.Success;
         }

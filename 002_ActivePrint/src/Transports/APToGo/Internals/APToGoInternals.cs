@@ -25,7 +25,9 @@ namespace ActivePrint.Transports.APToGo.Internals
     {
       get 
       { 
-        string hostpath = (string)APToGoRoot.GetValue("Source", string.Empty);
+        RegistryKey root = APToGoRoot;
+        string hostpath = (string)root.GetValue("Source", string.Empty);
+        root.Close();
 
         if (hostpath == string.Empty)
         {

@@ -81,7 +81,7 @@ namespace ActivePrint.Transports.Network.Forms
       // 
       this.portnumber_updn.Location = new System.Drawing.Point(3, 70);
       this.portnumber_updn.Maximum = new decimal(new int[] {
-            100000,
+            65535,
             0,
             0,
             0});
