@@ -532,7 +532,7 @@ namespace ActivePrint_SP.Tests
 		}
 
 		[Fact]
-		public void PortEditedWithNoServerIsLeftAsTypedAndNotSaved()
+		public void PortEditedWithNoServerIsLeftAsTypedAndNeitherSavedNorSent()
 		{
 			using (WirelessSendForm form = new WirelessSendForm(new PrintQueueClass()))
 			{
@@ -540,6 +540,7 @@ namespace ActivePrint_SP.Tests
 				port.Text = "800";
 				port.Text = "";
 				Assert.Equal("", port.Text);
+				Invoke(form, "Mnu_Send_Click");
 			}
 			Assert.Empty(Settings.Default.WirelessServers);
 		}

@@ -169,6 +169,17 @@ see attached.</BodyText><Attachment>invoice.pdf</Attachment></EmailMessage></Fol
 		}
 
 		[Fact]
+		public void EmptyFolderPrintsNothing()
+		{
+			using (EmailFolderForm form = new EmailFolderForm(OpenStore(Store), "SMS", "Outbox"))
+			{
+				string page;
+				Assert.Null(PrintFirst(form, "message_lst", out page));
+				Assert.Null(page);
+			}
+		}
+
+		[Fact]
 		public void MissingStoreListsNothingAndPrintsNothing()
 		{
 			using (StandardPIM form = new StandardPIM(OpenStore(null), StandardPOOMItemTypes.Tasks))

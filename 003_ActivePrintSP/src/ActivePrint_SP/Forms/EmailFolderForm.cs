@@ -441,10 +441,14 @@ namespace ActivePrint_SP.Forms
 
         /// <summary>
         /// Sends the selected message as a print job through the classic transport. The
-        /// confirmation box appears only after SendOneFile returns without throwing.
+        /// confirmation box appears only after SendOneFile returns without throwing. With no row
+        /// selected there is nothing to print and nothing is reported.
         /// </summary>
         private void PrintSelected()
         {
+            if (message_lst.SelectedIndices.Count == 0)
+                return;
+
             if (this.SmsAccountSelected)
             {
                 Transports.Classic.ClassicTransport.Default.SendOneFile(POOM.Poom2Html.SmsMessagePrintJob(this.SelectedSmsMessage));

@@ -106,9 +106,13 @@ namespace ActivePrint_SP.Transports.Network.Forms
       Close();
     }
 
+    /// <summary>
+    /// The port box can hold a non-number only while no server is selected; nothing is sent then.
+    /// </summary>
     private void Mnu_Send_Click(object sender, EventArgs e)
     {
-      NetworkCommunication.SendPrintJob(new NetworkCommunication.NetworkEvent(NetworkEvent), _pqc, SelectedAddress, SelectedPort);
+      if (SelectedPortIsValid)
+        NetworkCommunication.SendPrintJob(new NetworkCommunication.NetworkEvent(NetworkEvent), _pqc, SelectedAddress, SelectedPort);
     }
 
     private void serverlist_combo_SelectedIndexChanged(object sender, EventArgs e)
