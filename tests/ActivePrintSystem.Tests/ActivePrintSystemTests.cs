@@ -431,6 +431,22 @@ namespace ActivePrintSystem.Tests
         }
 
         [Fact]
+        public void SuspendRightAfterAJobStopsTheListener()
+        {
+            for (int round = 0; round < 60; round++)
+            {
+                int queues = 0;
+                // The listener is up once it has taken a (probe) job.
+                NetworkTransport transport = StartListener(18306, (o, e) => Interlocked.Increment(ref queues));
+                Assert.True(WaitFor(() => queues == 1, 5000));
+
+                Thread suspend = new Thread(transport.Suspend) { IsBackground = true };
+                suspend.Start();
+                Assert.True(suspend.Join(5000), "Suspend hung in round " + round);
+            }
+        }
+
+        [Fact]
         public void JobThatFailsToConvertDoesNotStopTheNext()
         {
             PrintQueueClass queue = new PrintQueueClass();

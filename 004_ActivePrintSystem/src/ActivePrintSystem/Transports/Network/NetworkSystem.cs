@@ -153,7 +153,7 @@ namespace ActivePrintSystem.Transports.Network
 
         public void Stop()
         {
-            if (this._islistening)
+            while (this._islistening)
             {
                 try
                 {
@@ -161,8 +161,10 @@ namespace ActivePrintSystem.Transports.Network
                     client.Connect(IPAddress.Loopback, this._port);
                     Write(client.GetStream(), "shutdown");
                     client.Close();
-                    // The listener thread clears the flag once its port is free again.
-                    while (this._islistening)
+                    // The listener thread clears the flag once its port is free again. A shutdown
+                    // that reached a listener as it was being replaced after a job is lost, so it
+                    // is sent again.
+                    for (int i = 0; i < 100 && this._islistening; i++)
                         Thread.Sleep(10);
                 }
                 catch (Exception E) { E.ToString(); }
