@@ -43,9 +43,9 @@ namespace HTMLPrinter
                 return;
             _browser.Print();
             //kill the process after 15 seconds
-            Thread _timerThread = new Thread(WaitToExit);
-            _timerThread.SetApartmentState(ApartmentState.STA);
-            _timerThread.Start();
+            Thread timerThread = new Thread(WaitToExit);
+            timerThread.SetApartmentState(ApartmentState.STA);
+            timerThread.Start();
         }
 
         public void Dispose()
