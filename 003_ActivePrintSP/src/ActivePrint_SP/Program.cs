@@ -48,10 +48,9 @@ namespace ActivePrint_SP
 
                             byte[] encodedBytes = FileEx.ReadAllBytes(fullname);
 
-                            // A return value of 0 counts as success. Only Queue shows a
-                            // confirmation message; WirelessSend and SilentQueue show nothing on
-                            // success.
-                            if (transport.SendOneFile(Path.GetFileName(fullname), encodedBytes) == 0)
+                            // Only Queue shows a confirmation message; WirelessSend and
+                            // SilentQueue show nothing on success.
+                            if (transport.SendOneFile(Path.GetFileName(fullname), encodedBytes) == Transports.TransportResult.Success)
                             {
                                 MessageBox.Show("\"" + Path.GetFileName(args[1]) + "\"" + " has been successfully queued in ActivePrint.", "SUCCESS", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                             }

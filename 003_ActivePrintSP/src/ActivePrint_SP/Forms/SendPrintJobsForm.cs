@@ -175,9 +175,9 @@ namespace ActivePrint_SP.Forms
             {
                 try
                 {
-                    // A return value of 0 is the only result that leads to the offer to clear the
-                    // queue. Any other value leaves the queue unchanged.
-                    if (Transports.Network.NetworkTransport.Default.SendMultipleFiles(Internals.Settings.Default.PrintQueueClass) == 0)
+                    // Success is the only result that leads to the offer to clear the queue. Any
+                    // other value leaves the queue unchanged.
+                    if (Transports.Network.NetworkTransport.Default.SendMultipleFiles(Internals.Settings.Default.PrintQueueClass) == Transports.TransportResult.Success)
                     {
                        if  (MessageBox.Show("Would you like to empty the print queue on this device?", "Empty Print Queue?",
                             MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
@@ -225,9 +225,9 @@ namespace ActivePrint_SP.Forms
                         return;
                     }
 
-                    // This follows the same rule as option 2: the queue is cleared only after a 0
-                    // result and the user's confirmation.
-                    if (Transports.APToGo.APToGoTransport.Default.SendMultipleFiles(Internals.Settings.Default.PrintQueueClass) == 0)
+                    // This follows the same rule as option 2: the queue is cleared only after a
+                    // Success result and the user's confirmation.
+                    if (Transports.APToGo.APToGoTransport.Default.SendMultipleFiles(Internals.Settings.Default.PrintQueueClass) == Transports.TransportResult.Success)
                     {
                         if (MessageBox.Show("Would you like to empty the print queue on this device?", "Empty Print Queue?",
                             MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
