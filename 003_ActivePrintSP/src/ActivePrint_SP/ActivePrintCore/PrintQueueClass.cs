@@ -382,7 +382,7 @@ namespace ActivePrint_SP.ActivePrintCore
             {
                 get
                 {
-                    return ((Enums.ColorType)_color);
+                    return (_color);
                 }
                 set
                 {

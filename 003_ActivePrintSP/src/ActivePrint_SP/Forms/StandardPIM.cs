@@ -455,17 +455,17 @@ namespace ActivePrint_SP.Forms
                                     // Reads the collection again by row index, so it is only
                                     // correct while the collection still matches the order it had
                                     // when the list was filled.
-                                    InTheHand.WindowsMobile.PocketOutlook.Appointment app = (InTheHand.WindowsMobile.PocketOutlook.Appointment)
+                                    InTheHand.WindowsMobile.PocketOutlook.Appointment app =
                                         this._session.Appointments.Items[this.item_lst.SelectedIndices[0]];
                                     app.ShowDialog();
                                     break;
                                 case StandardPOOMItemTypes.Contacts:
-                                    InTheHand.WindowsMobile.PocketOutlook.Contact con = (InTheHand.WindowsMobile.PocketOutlook.Contact)
+                                    InTheHand.WindowsMobile.PocketOutlook.Contact con =
                                         this._session.Contacts.Items[this.item_lst.SelectedIndices[0]];
                                     con.ShowDialog();
                                     break;
                                 case StandardPOOMItemTypes.Tasks:
-                                    InTheHand.WindowsMobile.PocketOutlook.Task task = (InTheHand.WindowsMobile.PocketOutlook.Task)
+                                    InTheHand.WindowsMobile.PocketOutlook.Task task =
                                         this._session.Tasks.Items[this.item_lst.SelectedIndices[0]];
                                     task.ShowDialog();
                                     break;

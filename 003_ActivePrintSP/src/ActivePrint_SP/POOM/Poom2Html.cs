@@ -484,14 +484,14 @@ namespace ActivePrint_SP.POOM
         #region GeneralMessage Print Job
         /// <summary>
         /// An account name matching the SMS account reads from the SMS inbox. Any other name is
-        /// looked up among the e-mail accounts, and the inbox item is cast to EmailMessage.
+        /// looked up among the e-mail accounts.
         /// </summary>
         public static PrintQueueClass.PrintJobClass GeneralMessagePrintJob(OutlookSession session, string accountname, int index)
         {
             if(IsAnSmsAccount(session, accountname))
-                return SmsMessagePrintJob((SmsMessage)session.SmsAccount.Inbox[index]);
+                return SmsMessagePrintJob(session.SmsAccount.Inbox[index]);
             else
-                return EmailMessagePrintJob((EmailMessage)session.EmailAccounts[accountname].Inbox[index]);
+                return EmailMessagePrintJob(session.EmailAccounts[accountname].Inbox[index]);
         }
         #endregion
 
