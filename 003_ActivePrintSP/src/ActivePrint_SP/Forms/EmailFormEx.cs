@@ -36,23 +36,23 @@ namespace ActivePrint_SP.Forms
                 // The tree is two levels deep, with account nodes at the root and folder nodes
                 // beneath them. The view handlers rely on this, reading the folder from the node's
                 // Text and the account from Parent.Text.
-                TreeNode sel = new TreeNode(act.Name);
+                TreeNode accountNode = new TreeNode(act.Name);
                 foreach (EmailMessageFolder fld in act.Folders)
                 {
-                    sel.Nodes.Add(fld.Name);
+                    accountNode.Nodes.Add(fld.Name);
                 }
-                emailtreview_tree.Nodes.Add(sel);
+                emailtreview_tree.Nodes.Add(accountNode);
             }
 
             // then an sms account
-            TreeNode nsel;
+            TreeNode smsNode;
             // Any failure while reading the SMS account is swallowed, leaving a tree of email
             // accounts only.
             try
             {
                 if (_session.SmsAccount != null)
                 {
-                    nsel = new TreeNode(_session.SmsAccount.Name);
+                    smsNode = new TreeNode(_session.SmsAccount.Name);
 
                     // An SMS account that reports no folders gets its well-known folders instead,
                     // skipping any that are null.
@@ -60,20 +60,20 @@ namespace ActivePrint_SP.Forms
                     {
                         foreach (SmsMessageFolder fld in _session.SmsAccount.Folders)
                         {
-                            nsel.Nodes.Add(fld.Name);
+                            smsNode.Nodes.Add(fld.Name);
                         }
                     }
                     else
                     {
                         // build some default SMS folders!
-                        if (_session.SmsAccount.DeletedItems != null) nsel.Nodes.Add(_session.SmsAccount.DeletedItems.Name);
-                        if (_session.SmsAccount.Drafts != null) nsel.Nodes.Add(_session.SmsAccount.Drafts.Name);
-                        if (_session.SmsAccount.Inbox != null) nsel.Nodes.Add(_session.SmsAccount.Inbox.Name);
-                        if (_session.SmsAccount.Outbox != null) nsel.Nodes.Add(_session.SmsAccount.Outbox.Name);
-                        if (_session.SmsAccount.SentItems != null) nsel.Nodes.Add(_session.SmsAccount.SentItems.Name);
+                        if (_session.SmsAccount.DeletedItems != null) smsNode.Nodes.Add(_session.SmsAccount.DeletedItems.Name);
+                        if (_session.SmsAccount.Drafts != null) smsNode.Nodes.Add(_session.SmsAccount.Drafts.Name);
+                        if (_session.SmsAccount.Inbox != null) smsNode.Nodes.Add(_session.SmsAccount.Inbox.Name);
+                        if (_session.SmsAccount.Outbox != null) smsNode.Nodes.Add(_session.SmsAccount.Outbox.Name);
+                        if (_session.SmsAccount.SentItems != null) smsNode.Nodes.Add(_session.SmsAccount.SentItems.Name);
                     }
 
-                    emailtreview_tree.Nodes.Add(nsel);
+                    emailtreview_tree.Nodes.Add(smsNode);
                 }
             }
             catch (Exception ex)
