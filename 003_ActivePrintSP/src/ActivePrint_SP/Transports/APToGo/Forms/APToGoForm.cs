@@ -89,7 +89,7 @@ namespace ActivePrint_SP.Transports.APToGo.Forms
         return String.Empty;
       }
     }
-    private String PrintQuaueExportPath
+    private String PrintQueueExportPath
     {
       get
       {
@@ -136,9 +136,9 @@ namespace ActivePrint_SP.Transports.APToGo.Forms
 
           // Deleted first so the new queue fully replaces the previous export instead of writing
           // over part of it.
-          if (File.Exists(PrintQuaueExportPath))
-            File.Delete(PrintQuaueExportPath);
-          FileEx.WriteAllBytes(PrintQuaueExportPath, _pqc.XMLData);
+          if (File.Exists(PrintQueueExportPath))
+            File.Delete(PrintQueueExportPath);
+          FileEx.WriteAllBytes(PrintQueueExportPath, _pqc.XMLData);
         }
         catch (Exception ex)
         {
