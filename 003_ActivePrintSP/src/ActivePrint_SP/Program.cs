@@ -46,11 +46,11 @@ namespace ActivePrint_SP
                         {
                             ActivePrint_SP.Transports.Classic.ClassicTransport transport = ClassicTransport.Default;
 
-                            byte[] encodedBytes = FileEx.ReadAllBytes(fullname);
+                            byte[] fileBytes = FileEx.ReadAllBytes(fullname);
 
                             // Only Queue shows a confirmation message; WirelessSend and
                             // SilentQueue show nothing on success.
-                            if (transport.SendOneFile(Path.GetFileName(fullname), encodedBytes) == Transports.TransportResult.Success)
+                            if (transport.SendOneFile(Path.GetFileName(fullname), fileBytes) == Transports.TransportResult.Success)
                             {
                                 MessageBox.Show("\"" + Path.GetFileName(args[1]) + "\"" + " has been successfully queued in ActivePrint.", "SUCCESS", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                             }
@@ -59,17 +59,17 @@ namespace ActivePrint_SP
                         {
                             ActivePrint_SP.Transports.Network.NetworkTransport transport = NetworkTransport.Default;
 
-                            byte[] encodedBytes = FileEx.ReadAllBytes(fullname);
+                            byte[] fileBytes = FileEx.ReadAllBytes(fullname);
 
-                            transport.SendOneFile(Path.GetFileName(fullname), encodedBytes);
+                            transport.SendOneFile(Path.GetFileName(fullname), fileBytes);
                         }
                         else if (args[0] == "SilentQueue")
                         {
                             ActivePrint_SP.Transports.Classic.ClassicTransport transport = ClassicTransport.Default;
 
-                            byte[] encodedBytes = FileEx.ReadAllBytes(fullname);
+                            byte[] fileBytes = FileEx.ReadAllBytes(fullname);
 
-                            transport.SendOneFile(Path.GetFileName(fullname), encodedBytes);
+                            transport.SendOneFile(Path.GetFileName(fullname), fileBytes);
                         }
                     }
                 }
