@@ -286,10 +286,10 @@ namespace ActivePrint_SP.Forms
                     {
                         // Email folders are looked up by account name, then folder name; subjects
                         // are not truncated.
-                        foreach (EmailMessage txt in
+                        foreach (EmailMessage email in
                             _session.EmailAccounts[_service.ToString()].Folders[_folder.ToString()])
                         {
-                            lst.Add(txt.Subject + " - From:" + txt.From);
+                            lst.Add(email.Subject + " - From:" + email.From);
                         }
                     }
 
