@@ -628,14 +628,14 @@ namespace ActivePrintSystem
         {
             try
             {
-                string[] str = new string[3];
-                str[0] =
+                string[] lines = new string[3];
+                lines[0] =
                     "By shutting down the ActivePrint System you will not be able to print documents from your mobile device.";
-                str[1] = string.Empty;
-                str[2] = "Are you sure you want to shut down the ActivePrint System?";
+                lines[1] = string.Empty;
+                lines[2] = "Are you sure you want to shut down the ActivePrint System?";
                 // Button2, "No", is the default, so pressing Enter does not shut the system down
                 // by accident.
-                if (MessageBox.Show(MultiLineString.Convert( str ), "Shut Down ActivePrint System?", MessageBoxButtons.YesNo,
+                if (MessageBox.Show(MultiLineString.Convert( lines ), "Shut Down ActivePrint System?", MessageBoxButtons.YesNo,
                                 MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                 {
                     // The trial notice is shown again before exit, the same call that is made at
