@@ -16,7 +16,7 @@ namespace ActivePrintSystem.ActivePrintCore
 	/// </summary>
 	internal class PrintingCore
 	{
-		public static void PrintWithSettings (string full_path, PrintQueueClass.PrintJobClass pjc)
+		public static void PrintWithSettings (string full_path, PrintQueueClass.PrintJobClass job)
 		{
 			// Captured before the try so the finally block can restore it whether or not printing
 			// succeeds.
@@ -25,8 +25,8 @@ namespace ActivePrintSystem.ActivePrintCore
 			{
 				// If neither the job's printer nor the configured fallback is installed, the
 				// current default printer is used unchanged.
-				if(PrinterExists(pjc.PrinterName))
-					SetDefaultPrinter(pjc.PrinterName);
+				if(PrinterExists(job.PrinterName))
+					SetDefaultPrinter(job.PrinterName);
 				else if(PrinterExists(Internals.Settings.Default.DefaultActivePrintPrinter))
 					SetDefaultPrinter(Internals.Settings.Default.DefaultActivePrintPrinter);
 
@@ -34,7 +34,7 @@ namespace ActivePrintSystem.ActivePrintCore
 				if(IsBrowserPrinted(extension))
 					PrintHTMLException(full_path);
 				else
-					Pinvoke.PrintWithSettingsNat(full_path, pjc.Copies, pjc.PrintQualityInt32, pjc.ColorTypeInt32, pjc.PaperOrientationInt32);
+					Pinvoke.PrintWithSettingsNat(full_path, job.Copies, job.PrintQualityInt32, job.ColorTypeInt32, job.PaperOrientationInt32);
 			}
 			catch(Exception)
 			{
