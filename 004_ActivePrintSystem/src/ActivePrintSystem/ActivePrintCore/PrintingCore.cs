@@ -122,13 +122,13 @@ namespace ActivePrintSystem.ActivePrintCore
 			/// <summary>
 			/// Callers treat a return of 1 as a successful conversion and anything else as failure.
 			/// </summary>
-			[DllImport("replfiltlib.dll", EntryPoint = "ConvertNat", CharSet = CharSet.Ansi)]
+			[DllImport(ActivePrintCoreInfo.replfiltlib, EntryPoint = "ConvertNat", CharSet = CharSet.Ansi)]
 			public static extern int ConvertNat(string source_file, string dest_file, string clsid_str);
 
-			[DllImport("ap5corelib.dll", EntryPoint = "PrintWithSettingsNat", CharSet = CharSet.Unicode)]
+			[DllImport(ActivePrintCoreInfo.apnativelib, EntryPoint = "PrintWithSettingsNat", CharSet = CharSet.Unicode)]
 			public static extern void PrintWithSettingsNat(string path, int copies, int printqual, int color, int orient);
 
-			[DllImport("ap5corelib.dll", EntryPoint = "PrintWithDefaultsNat", CharSet = CharSet.Unicode)]
+			[DllImport(ActivePrintCoreInfo.apnativelib, EntryPoint = "PrintWithDefaultsNat", CharSet = CharSet.Unicode)]
 			public static extern void PrintWithDefaultsNat(string file);
 
 			[DllImport(winspool_library, EntryPoint = "GetDefaultPrinter", CharSet = CharSet.Auto, SetLastError = true)]
