@@ -195,8 +195,7 @@ namespace ActivePrintSystem.ActivePrintCore
 				{
 					string guid = GetCLSID(file);
 					string ext = GetConvertedExtension(guid);
-					string output_path;
-					output_path = Path.Combine(output_dir, Path.GetFileNameWithoutExtension(file) + ext);
+					string output_path = Path.Combine(output_dir, Path.GetFileNameWithoutExtension(file) + ext);
 
 					if(Pinvoke.ConvertNat(file, output_path, guid) == 1)
 						return output_path;
