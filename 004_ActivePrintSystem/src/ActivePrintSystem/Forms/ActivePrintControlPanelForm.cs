@@ -61,16 +61,16 @@ namespace ActivePrintSystem.Forms
             wirelessprintingenabled_btn.Checked = ActivePrintSystem.Internals.Settings.Default.WirelessPrintingEnabled;
             // Assigning the port raises ValueChanged and sets the change flag. The stored port
             // must lie in 1..10000, the range of the up-down control, or this assignment throws.
-            wirelessport_updn.Value = (decimal)ActivePrintSystem.Internals.Settings.Default.WirelessListenerPort;
+            wirelessport_updn.Value = ActivePrintSystem.Internals.Settings.Default.WirelessListenerPort;
             wirelesssecurityenabled_btn.Checked = ActivePrintSystem.Internals.Settings.Default.WirelessSecurityEnabled;
             DrawSecurityList();
             // Clears the flag that the assignments above set through their handlers, so OK only
             // saves when the user really changed the port or the enable box.
             _wirelessport_enabled_changed = false;
 
-            foreach (string p in PrinterSettings.InstalledPrinters)
+            foreach (string printer in PrinterSettings.InstalledPrinters)
             {
-                this.printerlist_combo.Items.Add(p);
+                this.printerlist_combo.Items.Add(printer);
             }
             // If the stored printer is not among the installed printers, nothing is selected and
             // the settings keep their old value.
@@ -130,8 +130,7 @@ namespace ActivePrintSystem.Forms
         {
             using (NewWirelessDevice newdev = new NewWirelessDevice())
             {
-                DialogResult newdevres = newdev.ShowDialog(this);
-                if (newdevres == DialogResult.OK)
+                if (newdev.ShowDialog(this) == DialogResult.OK)
                 {
                     // The device list is changed only when the dialog returns OK; the list is
                     // redrawn either way.
@@ -166,16 +165,16 @@ namespace ActivePrintSystem.Forms
         private void exportlog_btn_Click(object sender, EventArgs e)
         {
             // Open the log
-            string xdata = LoggingClass.ExportLogData();
+            string logData = LoggingClass.ExportLogData();
             // An empty log shows a message and no save dialog.
-            if (xdata == String.Empty)
+            if (logData == String.Empty)
             {
                 MessageBox.Show("There does not appear to be anything in the ActivePrint System log.", "Nothing In The Log", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
             if (log_sfd.ShowDialog(this) == DialogResult.OK)
             {
-                File.WriteAllText(log_sfd.FileName, xdata);
+                File.WriteAllText(log_sfd.FileName, logData);
             }
         }
 
