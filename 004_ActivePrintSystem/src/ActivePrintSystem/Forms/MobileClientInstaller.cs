@@ -303,8 +303,8 @@ namespace ActivePrintSystem.Forms
             // Set before any outcome, so it stays true even if the user cancels the folder dialog.
             Settings.Default.HasInstalledADevice = true;
 
-            string path_to_cab = "ActivePrintMobileClient_5.CAB";
-            string src_cab_path = System.IO.Path.Combine(MobileClientInstaller.CABFileDirectory, path_to_cab);
+            string cab_name = "ActivePrintMobileClient_5.CAB";
+            string src_cab_path = System.IO.Path.Combine(MobileClientInstaller.CABFileDirectory, cab_name);
 
             // Without the sync layer, exporting to a folder is the only route.
             if (!ActiveSyncConversion.RAPIAvailable)
@@ -312,7 +312,7 @@ namespace ActivePrintSystem.Forms
                 if (fbd.ShowDialog(this) == DialogResult.OK)
                 {
                     // Files of the same name already in the chosen folder are overwritten.
-                    System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab), true);
+                    System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, cab_name), true);
                     System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName), true);
                     MessageBox.Show("The ActivePrint Mobile Client CAB files have been extracted to the directory you have chosen. To Install the Mobile Client, simply copy those CAB files to your device and run them using the File Explorer.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
@@ -330,7 +330,7 @@ namespace ActivePrintSystem.Forms
                     {
                         if (fbd.ShowDialog(this) == DialogResult.OK)
                         {
-                            System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab), true);
+                            System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, cab_name), true);
                             System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName), true);
                             MessageBox.Show("The ActivePrint Mobile Client CAB files have been extracted to the directory you have chosen. To Install the Mobile Client, simply copy those CAB files to your device and run them using the File Explorer.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             return;
@@ -341,7 +341,7 @@ namespace ActivePrintSystem.Forms
 
                         // Must follow the first RunAppManager call, because both steps share the
                         // same Setup.ini.
-                        WriteSetupIni(path_to_cab);
+                        WriteSetupIni(cab_name);
                         // This result is not checked; the success message is shown regardless.
                         RunAppManager(SetupIniPath);
 
@@ -355,7 +355,7 @@ namespace ActivePrintSystem.Forms
                     //Let Them Pick a directory
                     if (fbd.ShowDialog(this) == DialogResult.OK)
                     {
-                        System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab), true);
+                        System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, cab_name), true);
                         System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName), true);
                         MessageBox.Show("The ActivePrint Mobile Client CAB files have been extracted to the directory you have chosen. To Install the Mobile Client, simply copy those CAB files to your device and run them using the File Explorer.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         return;
@@ -374,14 +374,14 @@ namespace ActivePrintSystem.Forms
         {
             Settings.Default.HasInstalledADevice = true;
 
-            string path_to_cab = "ActivePrintMobileClient_Smartphone_5.CAB";
-            string src_cab_path = System.IO.Path.Combine(MobileClientInstaller.CABFileDirectory, path_to_cab);
+            string cab_name = "ActivePrintMobileClient_Smartphone_5.CAB";
+            string src_cab_path = System.IO.Path.Combine(MobileClientInstaller.CABFileDirectory, cab_name);
 
             if (!ActiveSyncConversion.RAPIAvailable)
             {
                 if (fbd.ShowDialog(this) == DialogResult.OK)
                 {
-                    System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab), true);
+                    System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, cab_name), true);
                     System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName), true);
                     MessageBox.Show("The ActivePrint Mobile Client CAB files have been extracted to the directory you have chosen. To Install the Mobile Client, simply copy those CAB files to your device and run them using the File Explorer.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
@@ -397,7 +397,7 @@ namespace ActivePrintSystem.Forms
                     {
                         if (fbd.ShowDialog(this) == DialogResult.OK)
                         {
-                            System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab), true);
+                            System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, cab_name), true);
                             System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName), true);
                             MessageBox.Show("The ActivePrint Mobile Client CAB files have been extracted to the directory you have chosen. To Install the Mobile Client, simply copy those CAB files to your device and run them using the File Explorer.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             return;
@@ -406,7 +406,7 @@ namespace ActivePrintSystem.Forms
                     else
                     {
 
-                        WriteSetupIni(path_to_cab);
+                        WriteSetupIni(cab_name);
                         RunAppManager(SetupIniPath);
 
 
@@ -419,7 +419,7 @@ namespace ActivePrintSystem.Forms
                     //Let Them Pick a directory
                     if (fbd.ShowDialog(this) == DialogResult.OK)
                     {
-                        System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, path_to_cab), true);
+                        System.IO.File.Copy(src_cab_path, System.IO.Path.Combine(fbd.SelectedPath, cab_name), true);
                         System.IO.File.Copy(MobileClientInstaller.InTheHandCabPath, System.IO.Path.Combine(fbd.SelectedPath, MobileClientInstaller.InTheHandCabName), true);
                         MessageBox.Show("The ActivePrint Mobile Client CAB files have been extracted to the directory you have chosen. To Install the Mobile Client, simply copy those CAB files to your device and run them using the File Explorer.", "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         return;
