@@ -18,8 +18,7 @@ namespace ActivePrintSystem.Helpers
 			{
 				try
 				{
-					string[] devices = (string[])Application.UserAppDataRegistry.GetValue("AuthorizedDevices", null);
-					return devices;
+					return (string[])Application.UserAppDataRegistry.GetValue("AuthorizedDevices", null);
 				}
 				catch(Exception e)
 				{
