@@ -186,7 +186,7 @@ namespace ActivePrintSystem.Internals
                 // Zero is never stored; setting Zero deletes the value instead, which keeps the
                 // read side consistent.
                 if (value != System.IntPtr.Zero)
-                    ActivePrintRoot.SetValue("StoredHandle", ((System.IntPtr)value).ToInt64().ToString(), RegistryValueKind.String);
+                    ActivePrintRoot.SetValue("StoredHandle", value.ToInt64().ToString(), RegistryValueKind.String);
                 else
                     ActivePrintRoot.DeleteValue("StoredHandle", false);
             }
