@@ -8,27 +8,27 @@ namespace ActivePrintSystem.Helpers
     /// </summary>
     class SingleFormLauncher
     {
-        public static bool FormIsAlreadyOpen(Form f)
+        public static bool FormIsAlreadyOpen(Form form)
         {
-            foreach (Form f2 in Application.OpenForms)
+            foreach (Form openForm in Application.OpenForms)
             {
-                if (f2.GetType() == f.GetType())
+                if (openForm.GetType() == form.GetType())
                     return true;
             }
             return false;
         }
 
-        public static void LaunchSingleForm(Form f)
+        public static void LaunchSingleForm(Form form)
         {
             try
             {
-                // If a form of the same type is open it is activated and f is never shown. Any
-                // exception during the search falls through to showing f.
-                foreach (Form f2 in Application.OpenForms)
+                // If a form of the same type is open it is activated and form is never shown. Any
+                // exception during the search falls through to showing form.
+                foreach (Form openForm in Application.OpenForms)
                 {
-                    if (f2.GetType() == f.GetType())
+                    if (openForm.GetType() == form.GetType())
                     {
-                        f2.Activate();
+                        openForm.Activate();
                         return;
                     }
                 }
@@ -38,18 +38,18 @@ namespace ActivePrintSystem.Helpers
                 e.ToString();
             }
             // Modal, so this call blocks until the form closes.
-            f.ShowDialog();
+            form.ShowDialog();
         }
 
-        public static void LaunchSingleForm(Form f, IWin32Window owner)
+        public static void LaunchSingleForm(Form form, IWin32Window owner)
         {
             try
             {
-                foreach (Form f2 in Application.OpenForms)
+                foreach (Form openForm in Application.OpenForms)
                 {
-                    if (f2.GetType() == f.GetType())
+                    if (openForm.GetType() == form.GetType())
                     {
-                        f2.Activate();
+                        openForm.Activate();
                         return;
                     }
                 }
@@ -58,7 +58,7 @@ namespace ActivePrintSystem.Helpers
             {
                 e.ToString();
             }
-            f.ShowDialog(owner);
+            form.ShowDialog(owner);
         }
     }
 }
