@@ -94,10 +94,9 @@ namespace ActivePrintSystem.Transports.Network
             UnicodeEncoding enc = new UnicodeEncoding();
 
             int len = enc.GetCharCount(result, 0, resultLength);
-            char[] sz = new char[len];
-            enc.GetChars(result, 0, resultLength, sz, 0);
-            string readresult = new string(sz);
-            return readresult;
+            char[] chars = new char[len];
+            enc.GetChars(result, 0, resultLength, chars, 0);
+            return new string(chars);
         }
 
         private static void Write(NetworkStream n, string s)
@@ -123,13 +122,13 @@ namespace ActivePrintSystem.Transports.Network
             {
                 while (nRead < numbytes)
                 {
-                    int Read = n.Read(buffer, 0, Math.Min(buffer.Length, numbytes - nRead));
-                    if (Read == 0)
+                    int bytesRead = n.Read(buffer, 0, Math.Min(buffer.Length, numbytes - nRead));
+                    if (bytesRead == 0)
                     {
                         return null;
                     }
-                    bytes.Write(buffer, 0, Read);
-                    nRead += Read;
+                    bytes.Write(buffer, 0, bytesRead);
+                    nRead += bytesRead;
                 }
                 return bytes.ToArray();
             }
@@ -249,10 +248,10 @@ namespace ActivePrintSystem.Transports.Network
                     Write(client.GetStream(), "authentication succeeded");
                     string jobsize = Read(client.GetStream());
                     int numberbytes = int.Parse(jobsize);
-                    byte[] watpf = ReadBinary(client.GetStream(), numberbytes);
-                    if (watpf != null)
+                    byte[] queueData = ReadBinary(client.GetStream(), numberbytes);
+                    if (queueData != null)
                         this.FireOnPrintJobReady("NetworkTransport",string.Empty,
-                            PrintQueueClass.LoadQueue(watpf));
+                            PrintQueueClass.LoadQueue(queueData));
                 }
                 else
                 {
