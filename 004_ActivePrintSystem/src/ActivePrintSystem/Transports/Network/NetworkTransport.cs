@@ -159,14 +159,14 @@ namespace ActivePrintSystem.Transports.Network
 
                 // The host name always comes first, then each address in the order DNS returns it.
                 // With one IPv4 and one IPv6 address, the array holds three strings.
-                int retvalue = host.AddressList.Length;
+                int addressCount = host.AddressList.Length;
 
                 addrs.Add(System.Net.Dns.GetHostName());
 
-                if (retvalue > 0)
-                    foreach (System.Net.IPAddress o in host.AddressList)
+                if (addressCount > 0)
+                    foreach (System.Net.IPAddress address in host.AddressList)
                     {
-                        addrs.Add(o.ToString());
+                        addrs.Add(address.ToString());
                     }
 
                 return addrs.ToArray(typeof(string)) as string[];
@@ -181,16 +181,16 @@ namespace ActivePrintSystem.Transports.Network
         {
             get
             {
-                System.IO.StringWriter r = new System.IO.StringWriter();
-                r.WriteLine("The ActivePrint System is listening on the following addresses:");
-                r.WriteLine();
+                System.IO.StringWriter writer = new System.IO.StringWriter();
+                writer.WriteLine("The ActivePrint System is listening on the following addresses:");
+                writer.WriteLine();
 
-                foreach (string d in WirelessAddresses)
+                foreach (string address in WirelessAddresses)
                 {
-                    r.WriteLine(d);
+                    writer.WriteLine(address);
                 }
 
-                return r.GetStringBuilder().ToString();
+                return writer.GetStringBuilder().ToString();
             }
         }
     }
