@@ -128,8 +128,8 @@ namespace ActivePrintSystem.Transports.ActiveSync
 
                 // The client prints on the desktop's printers, so it gets their names.
                 System.Collections.ArrayList printers = new System.Collections.ArrayList();
-                foreach (string p in PrinterSettings.InstalledPrinters)
-                    printers.Add(p);
+                foreach (string printer in PrinterSettings.InstalledPrinters)
+                    printers.Add(printer);
                 CERegistryKey key = CERegistry.CurrentUser.CreateSubKey(ClientSettingsKey);
                 key.SetValue("Printers", printers.ToArray(typeof(string)));
                 key.SetValue("DefaultPrinter", Settings.Default.DefaultActivePrintPrinter);
