@@ -37,7 +37,7 @@ namespace ActivePrint.Forms
             this._session = session;
             this.Closing += new System.ComponentModel.CancelEventHandler(StandardPIM_Closing);
 
-            ListViewItem p;
+            ListViewItem newitem;
             // Each type adds exactly one 16x16 icon, so ImageIndex 0 is always that type's icon.
             // Any other enum value leaves the list empty and the title as "ActivePrint - ".
             switch (_type)
@@ -47,9 +47,9 @@ namespace ActivePrint.Forms
                     this.Text += "Appointments";
                     foreach (string s in AppointmentStrings)
                     {
-                        p = new ListViewItem(s);
-                        p.ImageIndex = 0;
-                        item_lst.Items.Add(p);
+                        newitem = new ListViewItem(s);
+                        newitem.ImageIndex = 0;
+                        item_lst.Items.Add(newitem);
                     }
                     break;
                 case StandardPOOMItemTypes.Contacts:
@@ -57,9 +57,9 @@ namespace ActivePrint.Forms
                     this.Text += "Contacts";
                     foreach (string s in ContactStrings)
                     {
-                        p = new ListViewItem(s);
-                        p.ImageIndex = 0;
-                        item_lst.Items.Add(p);
+                        newitem = new ListViewItem(s);
+                        newitem.ImageIndex = 0;
+                        item_lst.Items.Add(newitem);
                     }
                     break;
                 case StandardPOOMItemTypes.Tasks:
@@ -67,9 +67,9 @@ namespace ActivePrint.Forms
                     this.Text += "Tasks";
                     foreach (string s in TaskStrings)
                     {
-                        p = new ListViewItem(s);
-                        p.ImageIndex = 0;
-                        item_lst.Items.Add(p);
+                        newitem = new ListViewItem(s);
+                        newitem.ImageIndex = 0;
+                        item_lst.Items.Add(newitem);
                     }
                     break;
             }
@@ -217,10 +217,10 @@ namespace ActivePrint.Forms
             get
             {
                 System.Collections.ArrayList returnArray = new System.Collections.ArrayList();
-                PimItemCollection apptColl = _session.Contacts.Items;
-                foreach (Contact appt in apptColl)
+                PimItemCollection contacts = _session.Contacts.Items;
+                foreach (Contact contact in contacts)
                 {
-                    returnArray.Add(appt.FileAs);
+                    returnArray.Add(contact.FileAs);
                 }
                 return (string[])returnArray.ToArray(typeof(string));
             }
@@ -235,12 +235,12 @@ namespace ActivePrint.Forms
             get
             {
                 System.Collections.ArrayList returnArray = new System.Collections.ArrayList();
-                PimItemCollection apptColl = _session.Tasks.Items;
-                foreach (Task appt in apptColl)
+                PimItemCollection tasks = _session.Tasks.Items;
+                foreach (Task task in tasks)
                 {
                     using (System.IO.StringWriter writer = new System.IO.StringWriter())
                     {
-                        writer.Write("{0} - Due:{1}", appt.Subject, appt.DueDate.ToShortDateString());
+                        writer.Write("{0} - Due:{1}", task.Subject, task.DueDate.ToShortDateString());
                         writer.Flush();
                         returnArray.Add(writer.GetStringBuilder().ToString());
                     }
