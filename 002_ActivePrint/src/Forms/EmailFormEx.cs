@@ -198,10 +198,10 @@ namespace ActivePrint.Forms
 		{
 			string folderName = emailtreview_tree.SelectedNode.Text;
 			string serviceName = emailtreview_tree.SelectedNode.Parent.Text;
-			EmailFolderForm b=new EmailFolderForm(_session, serviceName, folderName);
+			EmailFolderForm folderForm=new EmailFolderForm(_session, serviceName, folderName);
 			
-			b.ShowDialog();
-			b.Dispose();
+			folderForm.ShowDialog();
+			folderForm.Dispose();
 		}
 		#endregion
 	}
