@@ -219,9 +219,9 @@ namespace ActivePrint.Forms
         {
             try
             {
-                ClassicMessage m = new ClassicMessage();
-                m.ShowDialog();
-                m.Dispose();
+                ClassicMessage message = new ClassicMessage();
+                message.ShowDialog();
+                message.Dispose();
             }
             catch (Exception ex)
             {
