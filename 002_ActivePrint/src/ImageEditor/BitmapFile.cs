@@ -178,8 +178,8 @@ namespace ImageEditor
             {
                 bw.Write(bfType);
                 bw.Write(bfSize);		// Size of the bitmap file
-                bw.Write((short)bfReserved1);
-                bw.Write((short)bfReserved2);
+                bw.Write(bfReserved1);
+                bw.Write(bfReserved2);
                 bw.Write(bfOffBits);		// Offset to start of bit values
             }
         };
