@@ -168,7 +168,7 @@ namespace ActivePrint.Transports.Network.Forms
     int SelectedPort
     {
         get { return (int)portnumber_updn.Value; }
-        set { portnumber_updn.Value = (decimal)value;}
+        set { portnumber_updn.Value = value;}
     }
 
     
