@@ -40,8 +40,7 @@ namespace ActivePrint.Transports.Network.Internals
             int numchars = e.GetCharCount(buff, 0, total);
             char[] chars = new char[numchars];
             e.GetChars(buff, 0, total, chars, 0);
-            String s = new String(chars);
-            return s;
+            return new String(chars);
         }
         private static void Write(NetworkStream n, string s)
         {
