@@ -24,7 +24,7 @@ namespace ActivePrint
 			// while loading a needed assembly.
 			try
 			{
-				string mydir = Settings.Default.ActivePrintExecutable;
+				string executable = Settings.Default.ActivePrintExecutable;
 
 				// Without arguments the program shows its main window; shell integration is turned
 				// on every time it starts this way.
