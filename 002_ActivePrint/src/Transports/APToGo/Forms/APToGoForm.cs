@@ -169,7 +169,7 @@ namespace ActivePrint.Transports.APToGo.Forms
           }
         }
 
-        string PrintQuaueExportPath
+        string PrintQueueExportPath
         {
           get
           {
@@ -216,12 +216,12 @@ namespace ActivePrint.Transports.APToGo.Forms
 
               // The old queue file is removed first so the new queue replaces it instead of being
               // merged or appended to.
-              if (File.Exists(PrintQuaueExportPath))
-                File.Delete(PrintQuaueExportPath);
+              if (File.Exists(PrintQueueExportPath))
+                File.Delete(PrintQueueExportPath);
 
               // An exception from any step skips the message and Close, while the finally block
               // still restores the cursor.
-              FileEx.WriteAllBytes(PrintQuaueExportPath, _pqc.XMLData);
+              FileEx.WriteAllBytes(PrintQueueExportPath, _pqc.XMLData);
             }
             finally
             {
