@@ -137,20 +137,40 @@ namespace ActivePrintSystem.Tests
             return answer.ToString();
         }
 
+        /// <summary>Connects as a device does and returns the desktop's answer to <paramref name="greet"/>. The
+        /// desktop starts a new listener after each connection, so a connection made in between is refused, or
+        /// reset by the stopping listener before it answers; it is made again for up to two seconds.</summary>
+        private static TcpClient Connect(int port, Func<NetworkStream, string> greet, out string answer)
+        {
+            for (Stopwatch waited = Stopwatch.StartNew(); ; Thread.Sleep(50))
+            {
+                TcpClient client = null;
+                try
+                {
+                    client = new TcpClient("127.0.0.1", port) { NoDelay = true };
+                    answer = greet(client.GetStream());
+                    return client;
+                }
+                catch (Exception e) when (waited.ElapsedMilliseconds < 2000 &&
+                    (e is SocketException refused && refused.SocketErrorCode == SocketError.ConnectionRefused ||
+                     e is IOException && e.InnerException is SocketException reset && reset.SocketErrorCode == SocketError.ConnectionReset))
+                {
+                    client?.Close();
+                }
+            }
+        }
+
         /// <summary>A device's side of the wireless protocol; returns the desktop's answer.</summary>
         private static string Send(int port, string signature, params PrintQueueClass.PrintJobClass[] jobs)
         {
             PrintQueueClass queue = new PrintQueueClass();
             foreach (PrintQueueClass.PrintJobClass job in jobs)
                 queue.PrintJobs.Add(job);
-            using (TcpClient client = new TcpClient("127.0.0.1", port))
+            using (TcpClient client = Connect(port, n => { WriteText(n, "print"); WriteText(n, signature); return ReadText(n); }, out string answer))
             {
-                NetworkStream n = client.GetStream();
-                WriteText(n, "print");
-                WriteText(n, signature);
-                string answer = ReadText(n);
                 if (answer == "authentication succeeded")
                 {
+                    NetworkStream n = client.GetStream();
                     byte[] data = queue.XMLData;
                     WriteText(n, data.Length.ToString());
                     n.Write(data, 0, data.Length);
@@ -413,20 +433,20 @@ namespace ActivePrintSystem.Tests
         {
             using (StartListener(18305, (o, e) => { }))
             {
-                using (TcpClient client = new TcpClient("127.0.0.1", 18305))
-                    WriteText(client.GetStream(), "hello");
+                // The desktop closes the connection after an unknown command, which ends the answer.
+                Connect(18305, n => { WriteText(n, "hello"); return ReadText(n); }, out string closed).Close();
                 Assert.True(WaitFor(() => Listening(18305), 5000));
 
-                using (TcpClient client = new TcpClient("127.0.0.1", 18305) { NoDelay = true })
+                using (Connect(18305, n =>
                 {
-                    NetworkStream n = client.GetStream();
                     foreach (byte b in Encoding.Unicode.GetBytes("print" + (char)3 + "any" + (char)3))
                     {
                         n.WriteByte(b);
                         Thread.Sleep(20);
                     }
-                    Assert.Equal("authentication succeeded", ReadText(n));
-                }
+                    return ReadText(n);
+                }, out string answer))
+                    Assert.Equal("authentication succeeded", answer);
             }
         }
 
