@@ -467,6 +467,19 @@ namespace ActivePrintSystem.Tests
         }
 
         [Fact]
+        public void QueuesThatArriveTogetherAreEachPrinted()
+        {
+            PrintQueueClass first = new PrintQueueClass(), second = new PrintQueueClass();
+            first.PrintJobs.Add(Job(_id + "-first.txt", 1, "PDF", PrintQueueClass.Enums.PaperOrientation.Portrait));
+            second.PrintJobs.Add(Job(_id + "-second.txt", 1, "PDF", PrintQueueClass.Enums.PaperOrientation.Portrait));
+
+            first.PrintMe();
+            second.PrintMe();
+
+            Assert.True(WaitFor(() => CupsJob(_id + "-first.txt") != null && CupsJob(_id + "-second.txt") != null));
+        }
+
+        [Fact]
         public void JobThatFailsToConvertDoesNotStopTheNext()
         {
             PrintQueueClass queue = new PrintQueueClass();

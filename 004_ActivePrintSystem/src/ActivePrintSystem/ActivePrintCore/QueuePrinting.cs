@@ -11,6 +11,9 @@ namespace ActivePrintSystem.ActivePrintCore
     /// </summary>
     internal class QueuePrinting
     {
+        // Queues print one at a time: PrintingCore chooses the printer by changing the default.
+        private static readonly object _printing = new object();
+
         /// <summary>
         /// Prints every job of the queue, in order, on a new STA thread, so the transport that
         /// delivered the queue is not held up.
@@ -24,9 +27,12 @@ namespace ActivePrintSystem.ActivePrintCore
 
         private static void PrintQueue(object data)
         {
-            foreach (PrintQueueClass.PrintJobClass job in ((PrintQueueClass)data).PrintJobs)
+            lock (_printing)
             {
-                job.PrintMe();
+                foreach (PrintQueueClass.PrintJobClass job in ((PrintQueueClass)data).PrintJobs)
+                {
+                    job.PrintMe();
+                }
             }
         }
 
