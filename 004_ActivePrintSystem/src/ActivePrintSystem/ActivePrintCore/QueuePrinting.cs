@@ -11,7 +11,7 @@ namespace ActivePrintSystem.ActivePrintCore
     /// </summary>
     internal class QueuePrinting
     {
-        // Queues print one at a time: PrintingCore chooses the printer by changing the default.
+        // Jobs print one at a time: PrintingCore chooses the printer by changing the default.
         private static readonly object _printing = new object();
 
         /// <summary>
@@ -27,12 +27,9 @@ namespace ActivePrintSystem.ActivePrintCore
 
         private static void PrintQueue(object data)
         {
-            lock (_printing)
+            foreach (PrintQueueClass.PrintJobClass job in ((PrintQueueClass)data).PrintJobs)
             {
-                foreach (PrintQueueClass.PrintJobClass job in ((PrintQueueClass)data).PrintJobs)
-                {
-                    job.PrintMe();
-                }
+                job.PrintMe();
             }
         }
 
@@ -54,7 +51,8 @@ namespace ActivePrintSystem.ActivePrintCore
                 if (PrintingCore.ActiveSyncConversion.ShouldConvert(file))
                     file = PrintingCore.ActiveSyncConversion.ConvertFile(file, dir);
 
-                PrintingCore.PrintWithSettings(file, job);
+                lock (_printing)
+                    PrintingCore.PrintWithSettings(file, job);
                 LoggingClass.LogEvent("Printed " + job.FileName);
             }
             catch (Exception ex)
